@@ -317,7 +317,7 @@ public class Bejeweled : GuiManager {
 						{
 							fallStartPosY = focusJewel.GetPosY()-jewelSize;
 							newType = (JewelType)UnityEngine.Random.Range(0,
-								System.Enum.GetNames(typeof(JewelType)).Length-2);
+								System.Enum.GetNames(typeof(JewelType)).Length-1);
 						}
 						else
 						{

@@ -666,6 +666,11 @@ public class GUIGameModeSelect : MonoBehaviour {
 		_level = (Levels) newLevel;
 	}
 
+	//Called on the server by a joining client's Awake; answers that client with the current level
+	[RPC] void RPCUpdateLevelSelect(NetworkMessageInfo info) {
+		networkView.RPC("RPCUpdateLevelSelection", info.sender, (int)_level);
+	}
+
 	//Called whenever this player changes his mode during mode decision selection phase
 	//Also called when this player pressed my ready during mode decision selection phase
 	[RPC] void RPCUpdateModeSelection(NetworkPlayer player, int modeInt, bool isReady)

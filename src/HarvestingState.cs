@@ -69,7 +69,7 @@ public class HarvestingState : HackerState
 
     public override void OnProgressBarUpdated () {
 		if (playerScript.GetProgress() <= 0) {
-            if (playerScript.GetLevel() <= 1) {
+            if (playerScript.GetLevel() <= playerScript.BootedLevelDrop) {
                 playerScript.SetLevel(1);
             } else {
                 playerScript.SetLevel(playerScript.GetLevel() - playerScript.BootedLevelDrop);

@@ -66,9 +66,9 @@ public class HealingReceiver : MonoBehaviour {
 			float distance = Vector3.Distance(gameObject.transform.position, player.transform.position);
 			if(distance < support.maxRange){
 				// With amount 20 and healPerUnit 2, a teammate 4 units away heals 12 HP per
-				// second. The int cast drops the fractional part of each frame's share.
+				// second. Each frame's share keeps its fraction, so small shares add up.
 				float healthIncrease = (support.amount - distance*support.healPerUnit)*Time.deltaTime;
-				receiver.ApplyHealing((int)healthIncrease);
+				receiver.ApplyHealing(healthIncrease);
 			}
 		}
 	}

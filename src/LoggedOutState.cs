@@ -33,7 +33,7 @@ public class LoggedOutState : HackerState
 		playerScript.SetCurrentNode (_pickedHackerNode);
         playerScript.Login();
 		playerScript.ResetProgress();
-        if (playerScript.GetCurrentNode().GetComponent<NetworkHackerNodeScript>().GetCurrentTeam() != NetworkPuzzlePlayerScript.Team.None
+        if (playerScript.GetCurrentNode().GetComponent<NetworkHackerNodeScript>().GetCurrentTeam() != Team.None
 			&& playerScript.GetCurrentNode().GetComponent<NetworkHackerNodeScript>().GetCurrentTeam() != playerScript.GetTeam()) {
             playerScript.SetState(HackerStateEnum.HFighting);
 		} else {

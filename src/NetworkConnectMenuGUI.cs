@@ -70,15 +70,15 @@ public class NetworkConnectMenuGUI : MonoBehaviour
     public Vector2 hostGUIOffset = new Vector2(85, 55);
 
     /// <summary>
-    /// Used by the host screen and by the play-now Just host button; the host screen clamps and
-    /// decrements it in place before hosting.
+    /// Used by the host screen and by the play-now Just host button; the host screen clamps it in
+    /// place and hosts with one less.
     /// </summary>
     int hostPlayers = 8;
     int connectPort;
     string connectIP = String.Empty;
     /// <summary>
     /// Scene loaded once connected or hosting; the Soldier tutorial button overwrites it, so the
-    /// tutorial lobby loads instead of the default.
+    /// tutorial lobby loads instead of the default, and the tutorial screen's Back restores it.
     /// </summary>
     public string levelToConnectTo = "Scene2_TeamModeSelect";
     
@@ -140,8 +140,15 @@ public class NetworkConnectMenuGUI : MonoBehaviour
         
         GUI.skin = guiSkin;
 
-        // Drawn in raw screen pixels, before the scaling matrix below is set. Close clears the
-        // message, which also lets advanced mode draw its screens again.
+        backgroundStyle.normal.background = backgroundImage;
+        
+        // Scales all later GUI coordinates from the native resolution in GUIGlobals to the real
+        // screen, so the fixed rectangles below are in native-resolution units.
+        GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(Screen.width/GUIGlobals.nativeHorizontalResolution, Screen.height/GUIGlobals.nativeVerticalResolution, 1.0f));
+        GUI.Label(new Rect(0,0,backgroundImageSize.x,backgroundImageSize.y),"",backgroundStyle);
+
+        // Drawn after the background, which would otherwise cover it. Close clears the message,
+        // which also lets advanced mode draw its screens again.
         if(!String.IsNullOrEmpty(multiplayerScript.errorMessage))
         {
             GUI.Box(new Rect(Screen.width/2-100, Screen.height/2-60, 200f,60f), "Error");
@@ -151,13 +158,6 @@ public class NetworkConnectMenuGUI : MonoBehaviour
                 multiplayerScript.errorMessage = String.Empty;
             }
         }
-            
-        backgroundStyle.normal.background = backgroundImage;
-        
-        // Scales all later GUI coordinates from the native resolution in GUIGlobals to the real
-        // screen, so the fixed rectangles below are in native-resolution units.
-        GUI.matrix = Matrix4x4.TRS(new Vector3(0,0,0), Quaternion.identity, new Vector3(Screen.width/GUIGlobals.nativeHorizontalResolution, Screen.height/GUIGlobals.nativeVerticalResolution, 1.0f));
-        GUI.Label(new Rect(0,0,backgroundImageSize.x,backgroundImageSize.y),"",backgroundStyle);
 
         if(playNowMode)
         {
@@ -274,11 +274,18 @@ public class NetworkConnectMenuGUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Each button only switches _menuState, with two exceptions: Find Game also starts a forced
-    /// host-list fetch so the list screen has data, and Back returns to the name prompt.
+    /// Each button only switches _menuState, with three exceptions: Play Now opens the play-now
+    /// screen, Find Game also starts a forced host-list fetch so the list screen has data, and Back
+    /// returns to the name prompt.
     /// </summary>
     void topLevelGUI()
     {
+        if( GUI.Button(new Rect(700f, 300f, 500f, 90f), "Play Now"))
+        {
+            playNowModeStarted = Time.time;
+            playNowMode = true;
+        }
+
         if( GUI.Button(new Rect(700f, 400f, 500f, 90f), "Tutorials"))
         {
             _menuState = MenuStates.Tutorials;
@@ -329,6 +336,7 @@ public class NetworkConnectMenuGUI : MonoBehaviour
 
         if( GUI.Button(new Rect(700f, 700f, 500f, 90f), "Back", "BackButton"))
         {
+            levelToConnectTo = "Scene2_TeamModeSelect";
             _menuState = MenuStates.TopLevel;
         }
     }
@@ -350,7 +358,7 @@ public class NetworkConnectMenuGUI : MonoBehaviour
         if( GUI.Button(new Rect(700, 600, 500f, 90f), "Host a Server"))
         {
             // Clamps the count to 2..10 and then passes one less: 8 gives 7, and 15 gives 10 then
-            // 9. The field keeps the decremented value, so after 8 it shows 7.
+            // 9. The field keeps the clamped value, so a retry passes the same count.
             if(hostPlayers>10)
             {
                 hostPlayers = 10;
@@ -360,9 +368,7 @@ public class NetworkConnectMenuGUI : MonoBehaviour
                 hostPlayers = 2;
             }
             
-            hostPlayers--;
-
-            multiplayerScript.StartHost(hostPlayers, hostPort);
+            multiplayerScript.StartHost(hostPlayers - 1, hostPort);
         }
 
         if( GUI.Button(new Rect(700, 700, 500f, 90f), "Back", "BackButton"))

@@ -114,6 +114,8 @@ public class NetworkPlayerConnectionInfo : MonoBehaviour {
 			
 				// Start up master server communications
 				MasterServer.RegisterHost(	gameName	,		PlayerPrefs.GetString("playerName") + "'s game");
+				
+				SetAsOneTrueGod(); // the kept instance: later copies of persistedGameInfo destroy themselves
 			}
 		}
 		else if(Network.isClient)
@@ -130,6 +132,8 @@ public class NetworkPlayerConnectionInfo : MonoBehaviour {
 				{
 					gameObject.SendMessage("OnNetworkLoadedLevel", SendMessageOptions.DontRequireReceiver);
 				}
+				
+				SetAsOneTrueGod();
 			}
 		}
 		else

@@ -5,7 +5,8 @@
  * RPCs, and sends distance-scaled damage to whatever was hit. Reset picks the normal or premium
  * ammo and damage and restores the multiplier, which RPCs keep in step on other peers. LateUpdate
  * reads the recorded shot frame to drive the muzzle flash and looping audio. Zooming needs
- * SetMeAsCamera and SetMouseLook to have been called first.
+ * SetMeAsCamera and SetMouseLook to have been called first. FixedUpdate fires (Fire1) and zooms
+ * (Fire2) a local soldier's weapon.
  */
 using UnityEngine;
 
@@ -55,6 +56,7 @@ public class Network_Weapon : MonoBehaviour {
 	/// Time at which the next shot is allowed; FireOnShotHelper advances it by fireRate per shot.
 	/// </summary>
 	private float nextFireTime = 0.0f;
+	private bool wasReset = false;
 	
 	/// <summary>
 	/// Frame of the latest shot, set both by local firing and by the shot RPC, so remote copies
@@ -145,6 +147,7 @@ public class Network_Weapon : MonoBehaviour {
 		
 		// This also sends the multiplier RPC, so every Reset broadcasts to other peers.
 		ResetDamageMultiplier();
+		wasReset = true;
 		GetBulletsLeft();
 	}
 	
@@ -156,7 +159,8 @@ public class Network_Weapon : MonoBehaviour {
 	private void Start()
 	{
 		// Setup runs only in a networked session; otherwise ammo stays 0 and base damage stays at
-		// its field default.
+		// its field default. A weapon that starts inactive first runs Start after the player script
+		// has Reset it (premium) and set its multiplier, which must be kept.
 		if (Network.isServer || Network.isClient)
 		{
 			mytrans = transform;
@@ -169,7 +173,8 @@ public class Network_Weapon : MonoBehaviour {
 				}
 			}
 			
-			Reset(false); //reset the gun to the normal version
+			if (!wasReset)
+				Reset(false); //reset the gun to the normal version
 		}
 	}
 	
@@ -185,6 +190,17 @@ public class Network_Weapon : MonoBehaviour {
 		
 		if (!NetworkMainGameStart.isAllPlayersReady)
 			return;
+		
+		// Only a soldier's weapons get a camera (SetMeAsCamera); turret guns and missile launchers
+		// are fired by their own scripts.
+		if (FPScameraScript == null)
+			return;
+		
+		if (Input.GetButton("Fire1") && (isInfiniteAmmo || bulletsLeft > 0))
+			Fire();
+		
+		if (Input.GetButtonDown("Fire2"))
+			ToggleZoom();
 	}
 	
 	void Update()

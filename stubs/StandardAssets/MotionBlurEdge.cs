@@ -1,0 +1,6 @@
+// Replaces a motion blur image effect; draws nothing (EffectController only switches it on and off).
+using UnityEngine;
+
+public class MotionBlurEdge : MonoBehaviour
+{
+}

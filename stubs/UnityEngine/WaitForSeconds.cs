@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: WaitForSeconds (a coroutine waits that much game time).
+namespace UnityEngine
+{
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal float seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
+}
