@@ -12,7 +12,7 @@ public class LobbyTests : IDisposable
         Network.Disconnect();
     }
 
-    // Hosts on that port as NAME and enters the lobby, as the connect menu does.
+    // Hosts on that port as Alice and enters the lobby, as the connect menu does.
     static NetworkPlayerConnectionInfo Lobby(int port)
     {
         Host.Reset();

@@ -101,6 +101,8 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
         {
             Rect r = GUILayoutUtility.BeginScrollArea(options);
+            // As in Unity, the position stays within the content that the last pass laid out.
+            scrollPosition.y = Mathf.Clamp(scrollPosition.y, 0f, Mathf.Max(0f, GUILayoutUtility.ScrollContentHeight(r) - r.height));
             return GUI.BeginScrollView(r, scrollPosition, new Rect(0f, 0f, r.width, r.height));
         }
 

@@ -171,6 +171,19 @@ namespace UnityEngine
             return r;
         }
 
+        static Dictionary<string, float> s_ScrollContentHeights = new Dictionary<string, float>();
+
+        static string Key(Rect r)
+        {
+            return r.x + "," + r.y + "," + r.width + "," + r.height;
+        }
+
+        internal static float ScrollContentHeight(Rect view)
+        {
+            float height;
+            return s_ScrollContentHeights.TryGetValue(Key(view), out height) ? height : 0f;
+        }
+
         internal static void EndScrollArea()
         {
             if (s_Groups.Count < 3)
@@ -182,6 +195,7 @@ namespace UnityEngine
             Group view = s_Groups[s_Groups.Count - 2];
             s_Groups.RemoveRange(s_Groups.Count - 2, 2);
             Rect used = view.rect;
+            s_ScrollContentHeights[Key(view.rect)] = content.cursor - content.rect.y;
             used.height = Mathf.Min(used.height, content.cursor - content.rect.y);
             Advance(Current, used);
         }

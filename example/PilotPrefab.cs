@@ -1,0 +1,181 @@
+// The pilot prefab: the car with its scripts, HUD skin, effects and the missile launcher and
+// missile prefabs it fires. The car faces +z; its colliders are named as the track scripts ask.
+using UnityEngine;
+
+public static class PilotPrefab
+{
+    public static GameObject Build()
+    {
+        GameObject car = new GameObject("Pilot");
+        Host.MakePrefab(car);
+        car.tag = "GameModePlayer";
+        Rigidbody body = car.AddComponent<Rigidbody>();
+        body.useGravity = false;
+        car.AddComponent<NetworkView>();
+        NetworkRacerPlayerScript racer = car.AddComponent<NetworkRacerPlayerScript>();
+        car.AddComponent<Network_RespawnableObject>();
+        car.AddComponent<CSharpCarScript>();
+        car.AddComponent<Racer_DamageGiver>().damageMultiplier = 1f;
+        Racer_LapCounter laps = car.AddComponent<Racer_LapCounter>();
+        car.AddComponent<Racer_ChargeCounter>();
+        Racer_GUIScript gui = car.AddComponent<Racer_GUIScript>();
+        Racer_Missile_Target target = car.AddComponent<Racer_Missile_Target>();
+        car.AddComponent<LockCursorScript>();
+        // Light drag along the car, so w still reaches top speed against it.
+        car.AddComponent<AerodynamicResistance>().coefficients = new Vector3(3f, 4f, 0.005f);
+        MiniMapElement element = car.AddComponent<MiniMapElement>();
+        element.miniMapDisplayType = MiniMap2D.MiniMapDisplayType.Pilot;
+        element.displayOrientation = true;
+        element.redTeamTexture = Art.Texture("PilotIconRed");
+        element.blueTeamTexture = Art.Texture("PilotIconBlue");
+        element.noTeamTexture = Art.Texture("PilotIconNone");
+        element.localPlayerTexture = Art.Texture("PilotIconLocal");
+        SetPlayerModelColorScript color = car.AddComponent<SetPlayerModelColorScript>();
+        color.redTex = Art.Texture("PilotBodyRed");
+        color.blueTex = Art.Texture("PilotBodyBlue");
+
+        gui.racerGUISkin = Art.Skin("PilotHealth_Damaged", "LargeDamageOverlayStyle", "MediumDamageOverlayStyle",
+            "SmallDamageOverlayStyle", "PilotWrongway",
+            "PilotHealth_Red", "PilotHealth_Shielded_Red", "PilotChargeOn_Red", "PilotChargeOff_Red",
+            "PilotLevel_Red", "PilotSpeed_Red", "PilotSpeed_Premium_Red",
+            "PilotHealth_Blue", "PilotHealth_Shielded_Blue", "PilotChargeOn_Blue", "PilotChargeOff_Blue",
+            "PilotLevel_Blue", "PilotSpeed_Blue", "PilotSpeed_Premium_Blue");
+        gui.chargeCounterTexture = Art.Texture("PilotChargeCounter");
+        gui.healthTexture = Art.Texture("PilotHealth");
+        gui.speedTexture = Art.Texture("PilotSpeed");
+        gui.levelTexture = Art.Texture("PilotLevel");
+        gui.wrongwayTexture = Art.Texture("PilotWrongway");
+        // The level sits beside the charges instead of under them.
+        gui.levelX = 120;
+        laps.myGUIscript = gui;
+
+        GameObject camera = Child(car, "Main_Camera", new Vector3(0f, 3f, -8f));
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.transform.localRotation = Quaternion.Euler(10f, 0f, 0f);
+        racer.cameraLocation = camera.transform;
+        Child(car, "Weapons", new Vector3(0f, 1f, 2.5f));
+        Child(car, "Collider_Top", Vector3.zero).AddComponent<BoxCollider>().center = new Vector3(0f, 1f, 0f);
+        BoxCollider bottom = Child(car, "Collider_Bottom", Vector3.zero).AddComponent<BoxCollider>();
+        bottom.center = new Vector3(0f, 0.25f, 0f);
+        bottom.size = new Vector3(2f, 0.5f, 4f);
+        car.transform.Find("Collider_Top").GetComponent<BoxCollider>().size = new Vector3(2f, 1f, 4f);
+        GameObject centre = Child(car, "CenterOfMass", new Vector3(0f, 0.5f, 0.5f));
+        Child(car, "dummy_backOfCar", new Vector3(0f, 0.5f, -2f));
+        racer.turretTargetTransform = centre.transform;
+        target.targetLocation = centre.transform;
+        racer.myRespawnGameObject = Child(car, "RespawnPoint", Vector3.zero);
+
+        GameObject plate = Child(car, "NamePlate", new Vector3(0f, 3f, 0f));
+        plate.AddComponent<NamePlate>();
+        GameObject plateText = Child(plate, "NamePlateTextMesh", Vector3.zero);
+        plateText.AddComponent<TextMesh>();
+        plateText.AddComponent<MeshRenderer>();
+
+        GameObject model = Child(car, "Model", Vector3.zero);
+        Child(model, "Body", Vector3.zero).AddComponent<MeshRenderer>();
+        GameObject rig = Child(model, "CarRig", Vector3.zero);
+        rig.AddComponent<Animation>();
+        RacerAnimationControllerScript anim = rig.AddComponent<RacerAnimationControllerScript>();
+        anim.carGunJoint = Child(rig, "carGunJoint", Vector3.zero).transform;
+        anim.carGunCoverJoint = Child(rig, "carGunCoverJoint", Vector3.zero).transform;
+        anim.passengerGunJoint = Child(rig, "passengerGunJoint", Vector3.zero).transform;
+        anim.passengerGunCoverJoint = Child(rig, "passengerGunCoverJoint", Vector3.zero).transform;
+        anim.chargeJoint = Child(rig, "chargeJoint", Vector3.zero).transform;
+        anim.chargeCover1Joint = Child(rig, "chargeCover1Joint", Vector3.zero).transform;
+        anim.chargeCover2Joint = Child(rig, "chargeCover2Joint", Vector3.zero).transform;
+        anim.chargeCover3Joint = Child(rig, "chargeCover3Joint", Vector3.zero).transform;
+        anim.chargeCover4Joint = Child(rig, "chargeCover4Joint", Vector3.zero).transform;
+        rig.AddComponent<NetworkSyncAnimation_Racer>();
+        // The passenger turret follows a passenger's camera; the car enables it when one boards.
+        GameObject turret = Child(anim.passengerGunJoint.gameObject, "PassengerTurret", Vector3.zero);
+        turret.AddComponent<PassengerTurretControlScript>().enabled = false;
+
+        GameObject bonnet = Child(car, "OnBonnetCharges", new Vector3(0f, 1.5f, 1f));
+        bonnet.AddComponent<ParticleEmitter>();
+        bonnet.AddComponent<ParticleRenderer>();
+        OnBonnetScript onBonnet = bonnet.AddComponent<OnBonnetScript>();
+        onBonnet.RedChargeMaterial = NamedMaterial("RedCharge");
+        onBonnet.BlueChargeMaterial = NamedMaterial("BlueCharge");
+        GameObject trail = Child(car, "TrailingCharges", new Vector3(0f, 0.5f, -2f));
+        trail.AddComponent<ParticleEmitter>();
+        trail.AddComponent<ParticleRenderer>();
+        TrailingScript trailing = trail.AddComponent<TrailingScript>();
+        trailing.RedChargeMaterial = onBonnet.RedChargeMaterial;
+        trailing.BlueChargeMaterial = onBonnet.BlueChargeMaterial;
+
+        GameObject shield = Child(car, "Shield", new Vector3(0f, 1f, 0f));
+        shield.AddComponent<MeshRenderer>();
+        shield.AddComponent<ShieldUvAnimationScript>().iSpeed = 0.5f;
+        racer.shield = shield.transform;
+        GameObject shadow = Child(car, "BlobShadow", new Vector3(0f, 8f, 0f));
+        shadow.AddComponent<Projector>();
+        shadow.AddComponent<BlobShadowController>();
+
+        AntiRollBar rollBar = car.AddComponent<AntiRollBar>();
+        rollBar.wheel1 = Child(car, "WheelFrontLeft", new Vector3(-1f, 0f, 1.5f)).AddComponent<Wheel>();
+        rollBar.wheel2 = Child(car, "WheelFrontRight", new Vector3(1f, 0f, 1.5f)).AddComponent<Wheel>();
+
+        racer.racerMissileLauncherPrefab = MissileLauncher();
+        return car;
+    }
+
+    // The launcher the car puts under Weapons; it fires from launchPosition, ahead of the car's colliders.
+    static GameObject MissileLauncher()
+    {
+        GameObject launcher = new GameObject("RacerMissileLauncher");
+        Host.MakePrefab(launcher);
+        launcher.AddComponent<NetworkView>();
+        Racer_MissileLauncher weapon = launcher.AddComponent<Racer_MissileLauncher>();
+        weapon.targetableTagNames = new string[] { "GameModePlayer", "MissileTarget" };
+        weapon.damage = 60f;
+        weapon.fireRate = 0.5f;
+        weapon.projectile = Missile();
+        weapon.weaponSound = NamedClip("MissileLaunch");
+        Child(launcher, "launchPosition", new Vector3(0f, 0f, 0.5f));
+        GameObject flash = Child(launcher, "MuzzleFlash", Vector3.zero);
+        weapon.muzzleFlash = flash.AddComponent<MeshRenderer>();
+        return launcher;
+    }
+
+    static Rigidbody Missile()
+    {
+        GameObject missile = new GameObject("RacerMissile");
+        Host.MakePrefab(missile);
+        Rigidbody body = missile.AddComponent<Rigidbody>();
+        missile.AddComponent<NetworkView>();
+        missile.AddComponent<SphereCollider>().radius = 0.3f;
+        Network_AreaEffectDamageDealer damage = missile.AddComponent<Network_AreaEffectDamageDealer>();
+        damage.explosionRadius = 5f;
+        GameObject explosion = new GameObject("MissileExplosion");
+        Host.MakePrefab(explosion);
+        explosion.AddComponent<ParticleEmitter>();
+        damage.explosion = explosion;
+        GameObject smoke = Child(missile, "SmokeTrail", Vector3.zero);
+        smoke.AddComponent<ParticleEmitter>();
+        damage.smokeTrail = smoke.transform;
+        return body;
+    }
+
+    static GameObject Child(GameObject parent, string name, Vector3 localPosition)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        child.transform.localPosition = localPosition;
+        return child;
+    }
+
+    static Material NamedMaterial(string name)
+    {
+        Material material = new Material();
+        material.name = name;
+        return material;
+    }
+
+    static AudioClip NamedClip(string name)
+    {
+        AudioClip clip = new AudioClip();
+        clip.name = name;
+        return clip;
+    }
+}
