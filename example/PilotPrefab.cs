@@ -8,12 +8,9 @@ public static class PilotPrefab
     {
         GameObject car = new GameObject("Pilot");
         Host.MakePrefab(car);
-        car.tag = "GameModePlayer";
-        Rigidbody body = car.AddComponent<Rigidbody>();
-        body.useGravity = false;
-        car.AddComponent<NetworkView>();
+        PlayerParts.Add(car, "GameModePlayer");
+        car.AddComponent<Rigidbody>().useGravity = false;
         NetworkRacerPlayerScript racer = car.AddComponent<NetworkRacerPlayerScript>();
-        car.AddComponent<Network_RespawnableObject>();
         car.AddComponent<CSharpCarScript>();
         car.AddComponent<Racer_DamageGiver>().damageMultiplier = 1f;
         Racer_LapCounter laps = car.AddComponent<Racer_LapCounter>();
@@ -65,12 +62,6 @@ public static class PilotPrefab
         racer.turretTargetTransform = centre.transform;
         target.targetLocation = centre.transform;
         racer.myRespawnGameObject = Child(car, "RespawnPoint", Vector3.zero);
-
-        GameObject plate = Child(car, "NamePlate", new Vector3(0f, 3f, 0f));
-        plate.AddComponent<NamePlate>();
-        GameObject plateText = Child(plate, "NamePlateTextMesh", Vector3.zero);
-        plateText.AddComponent<TextMesh>();
-        plateText.AddComponent<MeshRenderer>();
 
         GameObject model = Child(car, "Model", Vector3.zero);
         Child(model, "Body", Vector3.zero).AddComponent<MeshRenderer>();
@@ -146,6 +137,7 @@ public static class PilotPrefab
         missile.AddComponent<NetworkView>();
         missile.AddComponent<SphereCollider>().radius = 0.3f;
         Network_AreaEffectDamageDealer damage = missile.AddComponent<Network_AreaEffectDamageDealer>();
+        damage.printVerboseInfo = true;
         damage.explosionRadius = 5f;
         GameObject explosion = new GameObject("MissileExplosion");
         Host.MakePrefab(explosion);

@@ -10,5 +10,6 @@ public static class Scene1_ConnectMenu
         NetworkConnectMenuGUI gui = menu.AddComponent<NetworkConnectMenuGUI>();
         gui.guiSkin = Art.Skin("BackButton", "smallButton", "smallLabel");
         gui.backgroundImage = Art.Texture("MenuBackground");
+        gui._versionRect = new Rect(10f, 994f, 200f, 20f);
     }
 }

@@ -149,7 +149,8 @@ public class NetworkMultiplayerMenu : MonoBehaviour
             StartCoroutine(FetchHostList(true));
         }
         
-        if(nowConnecting)
+        // Also once connected or hosting (the menu's Just host), so no second connection starts.
+        if(Network.peerType != NetworkPeerType.Disconnected)
         {
             return "Joining a game... (try " + tryingToConnectPlayNowNumber + ")";
         }

@@ -29,4 +29,27 @@ public static class Play
     {
         return GUIRecorder.Controls.Any(c => c.Text == text);
     }
+
+    // Hosts on that port as Alice, picks the team and the mode in the lobby's GUI, the level with the
+    // server's level button, starts the game and runs frames until the player has spawned.
+    public static void StartGame(Team team, GameMode mode, int port, string level = "Level-Gauntlet")
+    {
+        Host.Reset();
+        Scenes.RegisterAll();
+        PlayerPrefs.SetString("playerName", "Alice");
+        Network.InitializeServer(1, port, false);
+        Host.LoadScene("Scene2_TeamModeSelect");
+        Host.Frame();
+        foreach (string button in new[] { team == Team.Red ? "redTeamIconNotSelected" : "blueTeamIconNotSelected",
+            "allTeamsReadyButton", "ModeSelectButton" + (int)mode, level == "Level-Gorge" ? "Gauntlet" : null, "startTheGameButton" })
+        {
+            if (button == null)
+                continue;
+            Click(button);
+            Host.Frame();
+        }
+        for (int i = 0; i < 100 && !(Host.Scene == level && NetworkMainGameStart.isAllPlayersReady); i++)
+            Host.Frame();
+        Assert.True(NetworkMainGameStart.isAllPlayersReady, "the player did not spawn in " + level + "\n" + string.Join("\n", Host.Log));
+    }
 }
