@@ -1,6 +1,7 @@
 // The hacker prefab: the puzzle player's scripts with their tuning values, the jewel board, the HUD
 // with its skin and pictures, and the Minimap child whose camera draws the node legend. The board is
-// 8 x 8 jewels of 64 px from (60, 330), the place the HUD's countdown pictures cover.
+// 8 x 8 jewels of 64 px from (60, 330), the place the HUD's countdown pictures cover; the progress bar
+// lies above it and the main button to its right, clear of the team's item bar at the bottom.
 using UnityEngine;
 
 public static class HackerPrefab
@@ -42,9 +43,9 @@ public static class HackerPrefab
         HackerGui gui = hacker.AddComponent<HackerGui>();
         gui.hackerGUISkin = Art.Skin("HackerLevelUp_1");
         gui.defaultGuiStyle = Style("ProgressBar");
-        gui.progressBarPosX = 120;
-        gui.progressBarPosY = 870;
-        gui.progressBarWidth = 400;
+        gui.progressBarPosX = 60;
+        gui.progressBarPosY = 280;
+        gui.progressBarWidth = 512;
         gui.progressBarHeight = 40;
         gui.progressBarImage = Art.Texture("ProgressBar");
         gui.loggedinBaseImageRed = Art.Texture("HackerLoggedInBaseRed");
@@ -67,7 +68,7 @@ public static class HackerPrefab
         gui.RedUnlockTag = Art.Texture("RedUnlockTag");
         gui.BlueUnlockTag = Art.Texture("BlueUnlockTag");
         gui.MainButtonPosX = 600;
-        gui.MainButtonPosY = 880;
+        gui.MainButtonPosY = 250;
         gui.MainButtonWidth = 160;
         gui.MainButtonHeight = 100;
         gui.LevelPanelStyle = Style("LevelPanel");

@@ -57,6 +57,12 @@ public static class PilotPrefab
         bottom.center = new Vector3(0f, 0.25f, 0f);
         bottom.size = new Vector3(2f, 0.5f, 4f);
         car.transform.Find("Collider_Top").GetComponent<BoxCollider>().size = new Vector3(2f, 1f, 4f);
+        // A friendly soldier entering this trigger boards the car (FPS_PickMeUpScript); shots pass it.
+        GameObject pickUp = Child(car, "PickUp_Collider", new Vector3(0f, 1f, 0f));
+        pickUp.layer = 2;
+        BoxCollider seat = pickUp.AddComponent<BoxCollider>();
+        seat.size = new Vector3(3f, 2f, 5f);
+        seat.isTrigger = true;
         GameObject centre = Child(car, "CenterOfMass", new Vector3(0f, 0.5f, 0.5f));
         Child(car, "dummy_backOfCar", new Vector3(0f, 0.5f, -2f));
         racer.turretTargetTransform = centre.transform;

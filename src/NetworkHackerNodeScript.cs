@@ -593,7 +593,7 @@ public class NetworkHackerNodeScript : MonoBehaviour {
 				print("hacker node received damage from "+name);
 			}
 
-			foreach(NetworkPuzzlePlayerScript player in loggedInHackers)
+			foreach(NetworkPuzzlePlayerScript player in new List<NetworkPuzzlePlayerScript>(loggedInHackers))
 			{
 				// Send the damage info to each player in the node.
 				if (player.OnBeingShot(info.damage, info.damageDealer.networkPlayer) )
@@ -640,13 +640,14 @@ public class NetworkHackerNodeScript : MonoBehaviour {
 
 	public void RelockNode()
 	{
-		foreach(NetworkPuzzlePlayerScript player in loggedInHackers)
+		networkView.RPC("RPCSetRelock", RPCMode.All);
+		foreach(NetworkPuzzlePlayerScript player in new List<NetworkPuzzlePlayerScript>(loggedInHackers))
 		{
 			player.ResetProgress();
 			player.LeaveBejeweled();
 			player.LockCurrentNode();
-			player.SetState(HackerStateEnum.LoggedOut);
 			player.Logout();
+			player.SetState(HackerStateEnum.LoggedOut);
 		}
 	}
 

@@ -573,8 +573,8 @@ public class NetworkPuzzlePlayerScript : NetworkPlayerScript
                 WipeBejeweled();
                 ResetProgress();
                 ResetLockoutCounter(LockoutLength);
-                SetState(HackerStateEnum.Booted);
                 Logout();
+                SetState(HackerStateEnum.Booted);
 
                 if (GetLevel() <= BootedLevelDrop)
                 {

@@ -96,8 +96,7 @@ public class GameLevelTests : IDisposable
         Assert.Equal(2f, Score().GetTeamPercentage(Team.Blue), 3);
         Host.Run(1.5f);
         Assert.True(Play.Shows("Blue team wins!"), GUIRecorder.Describe());
-        Assert.True(Play.Shows("Items Collected"));
-        Assert.True(Play.Shows("500 *"));
+        Assert.True(Play.Shows("Points") && Play.Shows("500 *"), GUIRecorder.Describe());
         Play.Click("Back to Lobby");
         Host.Run(0.1f);
         Assert.Equal("Scene2_TeamModeSelect", Host.Scene);
@@ -155,6 +154,17 @@ public class GameLevelTests : IDisposable
         Host.Run(1f);
         // 20 HP a second less 2 per unit away: 16 a second at 2 units.
         Assert.InRange(hp.GetHealth(), 64f, 67f);
+    }
+
+    [Fact]
+    public void G6_TheHackersTestKeyHealsTeammatesBy15()
+    {
+        Play.StartGame(Team.Red, GameMode.Puzzle, 29009);
+        NetworkPlayerScript bob = Teammate("Bob", new Vector3(0f, 0f, 50f));
+        Hit(bob.gameObject, 50, null);
+        Host.PressKey("t", 0);
+        Host.Frame();
+        Assert.Equal(65f, bob.hp.GetHealth());
     }
 
     [Fact]

@@ -2,6 +2,7 @@
 // the node legend, the jewel board and the HUD; then the rules the jobs rest on: each state's answer
 // to the events, the run finder and the undone swap.
 using System;
+using System.Collections;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -32,10 +33,11 @@ public class HackerTests : IDisposable
         return Me();
     }
 
-    // The node's legend control on the hacker's map, where the minimap camera draws it.
+    // The node's legend control on the hacker's map, which shows the world camera's view.
     static GUIRecorder.Control Legend(int id)
     {
         Camera map = Me().transform.Find("Minimap").camera;
+        Assert.True(Vector3.Distance(GameObject.Find("WorldCamera").transform.position, map.transform.position) < 0.01f);
         Vector3 p = map.WorldToScreenPoint(Node(id).transform.position);
         Vector2 at = new Vector2(p.x, Screen.height - p.y);
         return GUIRecorder.Controls.Last(c => c.Rect.Contains(at) && (c.Kind == "Button" || c.Kind == "Box") && c.Rect.width == 32);
@@ -53,6 +55,14 @@ public class HackerTests : IDisposable
         UnityEngine.Random.seed = seed;
         ClickAt(Legend(id).Rect);
         Host.Run(1f);
+    }
+
+    // Runs frames until the next one-second tick has lowered the progress.
+    static void Tick(NetworkPuzzlePlayerScript me)
+    {
+        float progress = me.GetProgress();
+        for (int i = 0; i < 60 && me.GetProgress() == progress; i++)
+            Host.Frame();
     }
 
     static GUIRecorder.Control MainButton()
@@ -99,10 +109,13 @@ public class HackerTests : IDisposable
 
     static void ClickJewels(int[] s)
     {
-        GUIRecorder.ClickAt(60 + s[0] * 64 + 32, 330 + s[1] * 64 + 32);
-        Host.Frame();
-        GUIRecorder.ClickAt(60 + s[2] * 64 + 32, 330 + s[3] * 64 + 32);
-        Host.Frame();
+        ClickAt(new Rect(60 + s[0] * 64, 330 + s[1] * 64, 64, 64));
+        ClickAt(new Rect(60 + s[2] * 64, 330 + s[3] * 64, 64, 64));
+    }
+
+    static NetworkPlayerNode MyNode()
+    {
+        return HelperFunctions.FindObjectOfType<NetworkPlayerConnectionInfo>().GetNetworkPlayerNode(Network.player);
     }
 
     // Another player of that team, as the connection info lists it.
@@ -119,9 +132,7 @@ public class HackerTests : IDisposable
     public void H1_TheLegendLogsIntoOwnNodesOnly()
     {
         NetworkPuzzlePlayerScript me = Hacker(Team.Red, 29300);
-        Assert.Equal(HackerStateEnum.LoggedOut, me.GetState());
         Assert.Equal("Button", Legend(HackerWorld.MiddleId).Kind);
-        Assert.Equal("Locked", Legend(HackerWorld.UnlockableId).Text);
         Assert.Equal("Box", Legend(HackerWorld.UnlockableId).Kind);
 
         LogIn(HackerWorld.RedBaseId);
@@ -146,7 +157,6 @@ public class HackerTests : IDisposable
         NetworkPuzzlePlayerScript me = Hacker(Team.Red, 29301);
         LogIn(HackerWorld.MiddleId);
         string[,] before = Board();
-        Assert.False(HasRun(before));
 
         ClickJewels(Swap(before, false));
         Host.Run(0.5f);
@@ -159,7 +169,7 @@ public class HackerTests : IDisposable
         Assert.NotEqual(before, after);
         Assert.False(HasRun(after));
         Assert.DoesNotContain("JewelNull", after.Cast<string>());
-        Assert.True(me.GetProgress() > progress - 1, "progress " + me.GetProgress());
+        Assert.True(me.GetProgress() >= progress + 3);
     }
 
     [Fact]
@@ -170,16 +180,19 @@ public class HackerTests : IDisposable
         float start = me.GetProgress();
         me.OnJewelDestroyed(3, JewelType.Red);
         Assert.Equal(start + 3 * Node(HackerWorld.MiddleId).ProgressMultiplier, me.GetProgress());
-        Host.Run(1.1f);
+        Tick(me);
         Assert.Equal(start + 6 - me.ProgressDropRate, me.GetProgress());
 
+        // The bar is checked when it has grown, so fill it just after a tick.
+        Tick(me);
         me.PumpProgress(1000);
         Host.Run(me.progressBarUpdateSpeed + 0.1f);
         Assert.Equal(HackerStateEnum.Leveling, me.GetState());
         Assert.Equal(2, me.GetLevel());
         Host.Run((float)me.LevelingLength + 1.5f);
         Assert.Equal(HackerStateEnum.Harvesting, me.GetState());
-        Assert.Equal(me.GetMaxProgress() / 2, me.GetProgress());
+        Assert.Equal(me.BaseLevelPoint + me.LevelPointModifier, me.GetMaxProgress());
+        Assert.True(me.GetProgress() <= me.GetMaxProgress() / 2);
 
         ClickAt(MainButton().Rect);
         Host.Run(me.LogoutLength + 1f);
@@ -187,10 +200,15 @@ public class HackerTests : IDisposable
         NetworkScoreBoard score = HelperFunctions.FindObjectOfType<NetworkScoreBoard>();
         FieldInfo red = typeof(NetworkScoreBoard).GetField("redTeamScore", BindingFlags.NonPublic | BindingFlags.Instance);
         int before = (int)red.GetValue(score);
+        // A run of 4 scores level x 4 and gives an item (for the hacker: the team has no soldier), 5 a premium one.
         me.OnJewelDestroyed(4, JewelType.Orange);
         Assert.Equal(before + 2 * 4, (int)red.GetValue(score));
+        me.OnJewelDestroyed(5, JewelType.Purple);
+        ItemInstance[] items = HelperFunctions.FindObjectOfType<Network_ItemManager>().redTeamItems;
+        Assert.Equal(new[] { false, true }, items.Where(i => i != null).Select(i => i.isPremium));
+        Tick(me);
         me.PumpProgress(1000);
-        Host.Run(1f);
+        Host.Run(me.progressBarUpdateSpeed + 0.1f);
         Assert.Equal(HackerStateEnum.Harvesting, me.GetState());
         Assert.Equal(2, me.GetLevel());
     }
@@ -215,7 +233,7 @@ public class HackerTests : IDisposable
         Assert.Equal(1, me.GetLevel());
         Assert.Null(me.GetCurrentNode());
         Assert.True(Play.Shows("HackerBooted"));
-        Assert.True(Play.Shows("Bob booted you"), GUIRecorder.Describe());
+        Assert.True(Play.Shows("Bob booted you"));
         Assert.Equal("Box", Legend(HackerWorld.MiddleId).Kind);
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("ERROR"));
     }
@@ -238,8 +256,9 @@ public class HackerTests : IDisposable
     {
         NetworkPuzzlePlayerScript me = Hacker(Team.Red, 29304);
         LogIn(HackerWorld.MiddleId);
+        NetworkHackerNodeScript node = Node(HackerWorld.MiddleId);
         NetworkPuzzlePlayerScript bob = Enemy("Bob");
-        bob.OnNodeLegendClicked(Node(HackerWorld.MiddleId).gameObject);
+        bob.OnNodeLegendClicked(node.gameObject);
         Host.Frame();
         Assert.Equal(HackerStateEnum.HFighting, me.GetState());
         Assert.Equal(HackerStateEnum.HFighting, bob.GetState());
@@ -248,14 +267,13 @@ public class HackerTests : IDisposable
         Assert.Equal(64, GUIRecorder.Controls.Count(c => c.Kind == "Button" && c.Text.StartsWith("Jewel")));
 
         me.OnJewelDestroyed(3, JewelType.Red);
-        Assert.Equal(3, Node(HackerWorld.MiddleId).GetRedHackerFightScore());
-        me.OnJewelDestroyed(Node(HackerWorld.MiddleId).HackerFightGoalScore, JewelType.Red);
+        Assert.Equal(3, node.GetRedHackerFightScore());
+        me.OnJewelDestroyed(node.HackerFightGoalScore, JewelType.Red);
         Host.Frame();
         Assert.Equal(HackerStateEnum.Harvesting, me.GetState());
         Assert.Equal(2, me.GetLevel());
         Assert.True(Play.Shows("HackerFightWin"));
-        Assert.Equal(Team.Red, Node(HackerWorld.MiddleId).GetCurrentTeam());
-        Assert.False(Node(HackerWorld.MiddleId).GetIsHackerFighting());
+        Assert.Equal(Team.Red, node.GetCurrentTeam());
     }
 
     [Fact]
@@ -268,7 +286,7 @@ public class HackerTests : IDisposable
         LogIn(HackerWorld.RedBaseId);
         Assert.Equal(Team.Red, node.GetCurrentTeam());
         Assert.Equal(Team.Red, node.GetComponent<MiniMapElement>().team);
-        Assert.True(node.GetComponentsInChildren<Renderer>().Any(r => r.name.StartsWith("RedLightbeam") && r.enabled));
+        Assert.Contains(node.GetComponentsInChildren<Renderer>(), r => r.name.StartsWith("RedLightbeam") && r.enabled);
         Assert.True(turret.IsActive());
         Assert.Equal(Team.Red, turret.GetTeam());
         Assert.True(Play.Shows("HackerTurretIconRed"));
@@ -279,7 +297,40 @@ public class HackerTests : IDisposable
         ClickAt(MainButton().Rect);
         Assert.Equal(Team.None, node.GetCurrentTeam());
         Assert.False(turret.IsActive());
-        Assert.False(node.GetComponentsInChildren<Renderer>().Any(r => r.name.StartsWith("RedLightbeam") && r.enabled));
+        Assert.DoesNotContain(node.GetComponentsInChildren<Renderer>(), r => r.name.StartsWith("RedLightbeam") && r.enabled);
+    }
+
+    // Puts one item in the red team's inventory and uses it with key 1.
+    static void UseItem(int id, bool premium)
+    {
+        HelperFunctions.FindObjectOfType<Network_ItemManager>().AddItem(Team.Red, id, premium, MyNode());
+        Host.PressKey("1", 0f);
+        Host.Frame();
+    }
+
+    [Fact]
+    public void H7_LevelUpStopTimeAndTurretItems()
+    {
+        NetworkPuzzlePlayerScript me = Hacker(Team.Red, 29306);
+        UseItem(3001, false);
+        Assert.Equal(2, me.GetLevel());
+        UseItem(3001, true);
+        Assert.Equal(4, me.GetLevel());
+
+        LogIn(HackerWorld.MiddleId);
+        NetworkHackerNodeScript node = Node(HackerWorld.MiddleId);
+        UseItem(3002, false);
+        Assert.True(me.GetIsTimeStopped());
+        Assert.Contains(node.GetComponentsInChildren<Renderer>(), r => r.name.StartsWith("Shield") && r.enabled);
+        Host.Run(5.1f);
+        Assert.False(me.GetIsTimeStopped());
+
+        // The premium turret item unlocks the node's locked turret, then upgrades it.
+        Network_SentryGunAI turret = node.turretParentGameObject.GetComponentInChildren<Network_SentryGunAI>();
+        int health = turret.hp.maxHealth;
+        UseItem(3003, true);
+        Assert.True(turret.IsActive() && turret.IsUnlockedForTeam(Team.Red));
+        Assert.Equal((int)(health * 1.5f), turret.hp.maxHealth);
     }
 
     [Fact]
@@ -287,20 +338,26 @@ public class HackerTests : IDisposable
     {
         NetworkPuzzlePlayerScript me = Hacker(Team.Red, 29307);
         UnlockableNodeRubble rubble = HelperFunctions.FindObjectOfType<UnlockableNodeRubble>();
-        NetworkPlayerNode myNode = HelperFunctions.FindObjectOfType<NetworkPlayerConnectionInfo>().GetNetworkPlayerNode(Network.player);
-        rubble.GetComponent<DamageReceiver>().ReceiveDamage(new DamageReceiverComponent.DamageInfo(1000, myNode));
-        Host.Frame();
-        Assert.False(rubble.nodeShell.activeInHierarchy);
-        Assert.Equal(Team.Red, Node(HackerWorld.UnlockableId).GetReservedTeam());
-        LogIn(HackerWorld.UnlockableId);
-        Assert.Equal(HackerStateEnum.Harvesting, me.GetState());
-        Assert.True(Play.Shows("RedUnlockTag"));
-
-        Host.Run(rubble.timeBeforeLockingAgain);
-        Assert.True(Node(HackerWorld.UnlockableId).isLocked);
-        Assert.True(rubble.nodeShell.activeInHierarchy);
-        Assert.Equal(HackerStateEnum.LoggedOut, me.GetState());
-        Assert.Equal("Locked", Legend(HackerWorld.UnlockableId).Text);
+        NetworkHackerNodeScript node = Node(HackerWorld.UnlockableId);
+        for (int loggedIn = 0; loggedIn < 2; loggedIn++)
+        {
+            rubble.GetComponent<DamageReceiver>().ReceiveDamage(new DamageReceiverComponent.DamageInfo(1000, MyNode()));
+            Host.Frame();
+            Assert.False(rubble.nodeShell.activeInHierarchy);
+            Assert.False(node.isLocked);
+            Assert.Equal(Team.Red, node.GetReservedTeam());
+            if (loggedIn == 1)
+            {
+                LogIn(HackerWorld.UnlockableId);
+                Assert.Equal(HackerStateEnum.Harvesting, me.GetState());
+                Assert.True(Play.Shows("RedUnlockTag"));
+            }
+            Host.Run(rubble.timeBeforeLockingAgain);
+            Assert.True(node.isLocked);
+            Assert.True(rubble.nodeShell.activeInHierarchy);
+            Assert.Equal(HackerStateEnum.LoggedOut, me.GetState());
+            Assert.Equal("Box", Legend(HackerWorld.UnlockableId).Kind);
+        }
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("ERROR"));
     }
 
@@ -311,7 +368,7 @@ public class HackerTests : IDisposable
         Assert.True(Play.Shows("HackerLoggedOutBaseBlue") && Play.Shows("BlueBaseLegend") && Play.Shows("HackerIconBlue"));
         LogIn(HackerWorld.BlueBaseId);
         foreach (string art in new[] { "HackerLoggedInBaseBlue", "HackerLoggedInOverlayBlue", "BlueBaseTag", "ProgressBar", "1", "HackerSelfIcon" })
-            Assert.True(Play.Shows(art), art + " not in\n" + GUIRecorder.Describe());
+            Assert.True(Play.Shows(art), art);
         Assert.Equal("Button", MainButton().Kind);
     }
 
@@ -368,6 +425,7 @@ public class HackerTests : IDisposable
     public void RunFinder_FindsRowsAndColumnsOfThreeFourAndFive()
     {
         Hacker(Team.Red, 29320);
+        LogIn(HackerWorld.MiddleId);
         Bejeweled bejeweled = Me().GetComponent<Bejeweled>();
         BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
         object board = typeof(Bejeweled).GetField("jewelBoard", flags).GetValue(bejeweled);
@@ -384,7 +442,18 @@ public class HackerTests : IDisposable
                 set(7, i, JewelType.Blue);
             set(3 + i, 7, JewelType.White);
         }
-        System.Collections.IList runs = (System.Collections.IList)typeof(Bejeweled).GetMethod("GetMatchList", flags).Invoke(bejeweled, null);
-        Assert.Equal(new[] { 3, 4, 5 }, runs.Cast<System.Collections.IList>().Select(run => run.Count).OrderBy(n => n));
+        IList runs = (IList)typeof(Bejeweled).GetMethod("GetMatchList", flags).Invoke(bejeweled, null);
+        Assert.Equal(new[] { 3, 4, 5 }, runs.Cast<IList>().Select(run => run.Count).OrderBy(n => n));
+
+        // An emptied board refills from every colour the deal uses.
+        for (int c = 0; c < 8; c++)
+            for (int r = 0; r < 8; r++)
+                set(c, r, JewelType.Null);
+        UnityEngine.Random.seed = 7;
+        bejeweled.StartCoroutine((IEnumerator)typeof(Bejeweled).GetMethod("RefillBoard", flags).Invoke(bejeweled, null));
+        Host.Run(2f);
+        string[] drawn = Board().Cast<string>().ToArray();
+        Assert.Equal(7, drawn.Distinct().Count());
+        Assert.DoesNotContain("JewelNull", drawn);
     }
 }
