@@ -14,31 +14,7 @@ public static class GameLevel
         Light redLight = Generator(Team.Red, new Vector3(-60f, 0f, 0f));
         Light blueLight = Generator(Team.Blue, new Vector3(60f, 0f, 0f));
 
-        GameObject general = new GameObject("Generalscripts");
-        general.AddComponent<NetworkView>();
-        general.AddComponent<TeamTracker>();
-        NetworkFlyUpText flyUp = general.AddComponent<NetworkFlyUpText>();
-        flyUp.flyUpTextStyle = new GUIStyle();
-        flyUp.messageBoardGUIStyle = new GUIStyle();
-        flyUp.centerMessageBoardGUIStyle = new GUIStyle();
-        general.AddComponent<GUIText>();
-        NetworkScoreBoard score = general.AddComponent<NetworkScoreBoard>();
-        score.skin = Art.Skin();
-        score.winTexture = Art.Texture("Win");
-        score.loseTexture = Art.Texture("Lose");
-        score.redTeamEnergyBarTexture = Art.Texture("RedEnergyBar");
-        score.blueTeamEnergyBarTexture = Art.Texture("BlueEnergyBar");
-        score.redEnergyBarPos = new Vector2(40f, 10f);
-        score.blueEnergyBarPos = new Vector2(40f, 10f);
-        score.energyBarHeight = 20;
-        score.redGuiStyle = Style("RedEnergyBar");
-        score.blueGuiStyle = Style("BlueEnergyBar");
-        score.selfScoreEarnedTextStyle = new GUIStyle();
-        score.redGeneratorLight = redLight;
-        score.blueGeneratorLight = blueLight;
-        score.redLightColor = Color.red;
-        score.blueLightColor = Color.blue;
-        general.AddComponent<NetworkNamePlateDisplay>();
+        GameObject general = Generalscripts(redLight, blueLight);
         NetworkMainGameStart start = general.AddComponent<NetworkMainGameStart>();
         start.soldierPrefab = SoldierPrefab.Build();
         start.pilotPrefab = PilotPrefab.Build();
@@ -73,6 +49,39 @@ public static class GameLevel
         SoldierLevel.Build();
         PilotTrack.Build();
         HackerWorld.Build();
+    }
+
+    // The level's scripts object: team lists, fly-up texts, the score board (whose generator lights
+    // follow the score) and the name plates; the tutorial uses it too. NetworkMainGameStart is added
+    // by the caller.
+    public static GameObject Generalscripts(Light redLight, Light blueLight)
+    {
+        GameObject general = new GameObject("Generalscripts");
+        general.AddComponent<NetworkView>();
+        general.AddComponent<TeamTracker>();
+        NetworkFlyUpText flyUp = general.AddComponent<NetworkFlyUpText>();
+        flyUp.flyUpTextStyle = new GUIStyle();
+        flyUp.messageBoardGUIStyle = new GUIStyle();
+        flyUp.centerMessageBoardGUIStyle = new GUIStyle();
+        general.AddComponent<GUIText>();
+        NetworkScoreBoard score = general.AddComponent<NetworkScoreBoard>();
+        score.skin = Art.Skin();
+        score.winTexture = Art.Texture("Win");
+        score.loseTexture = Art.Texture("Lose");
+        score.redTeamEnergyBarTexture = Art.Texture("RedEnergyBar");
+        score.blueTeamEnergyBarTexture = Art.Texture("BlueEnergyBar");
+        score.redEnergyBarPos = new Vector2(40f, 10f);
+        score.blueEnergyBarPos = new Vector2(40f, 10f);
+        score.energyBarHeight = 20;
+        score.redGuiStyle = Style("RedEnergyBar");
+        score.blueGuiStyle = Style("BlueEnergyBar");
+        score.selfScoreEarnedTextStyle = new GUIStyle();
+        score.redGeneratorLight = redLight;
+        score.blueGeneratorLight = blueLight;
+        score.redLightColor = Color.red;
+        score.blueLightColor = Color.blue;
+        general.AddComponent<NetworkNamePlateDisplay>();
+        return general;
     }
 
     // A team's generator: the soldier's charge trigger (FPSCharges) and the pilot's (RacerCollider,
@@ -128,7 +137,7 @@ public static class GameLevel
     // The team inventories with their GUI, the debug item panel (off, as shipped) and the item
     // definitions: one child of ItemList per Item subclass. The pilot's Q, E and space use the
     // missile, shield and boost by their IDs 29231, 7651 and 31802.
-    static void Itemscripts()
+    public static void Itemscripts()
     {
         GameObject scripts = new GameObject("Itemscripts");
         scripts.AddComponent<NetworkView>();
@@ -151,7 +160,8 @@ public static class GameLevel
             NetworkFPSPlayerScript.Weapon.AssaultRifle, NetworkFPSPlayerScript.Weapon.RocketLauncher, NetworkFPSPlayerScript.Weapon.Sniper
         };
         Item<FPSItem_Shield>(list, 1004, "Soldier Shield").duration = 10f;
-        Item<FPSWeaponItem>(list, 1005, "Weapon");
+        // A weapon lying in the level, not an inventory item (its use is unimplemented): boxes never give it.
+        Item<FPSWeaponItem>(list, 1005, "Weapon").weightedProbability = 0f;
         Item<RacerItem_Missile>(list, 29231, "Missile");
         RacerItem_Shield shield = Item<RacerItem_Shield>(list, 7651, "Pilot Shield");
         shield.shieldSound = Clip("PilotShield");
@@ -207,7 +217,7 @@ public static class GameLevel
     }
 
     // The minimap the soldier's and pilot's HUDs draw, over the level's 200 x 200 square.
-    static void MiniMap()
+    public static void MiniMap()
     {
         GameObject map = new GameObject("MiniMap");
         MiniMap2D mini = map.AddComponent<MiniMap2D>();
@@ -240,8 +250,10 @@ public static class GameLevel
         return child;
     }
 
+    // A trigger volume on layer 2, "Ignore Raycast", so shots pass through it as in Unity.
     static void Trigger(GameObject go, Vector3 size)
     {
+        go.layer = 2;
         BoxCollider box = go.AddComponent<BoxCollider>();
         box.size = size;
         box.isTrigger = true;

@@ -52,17 +52,18 @@ public static class PilotPrefab
         camera.transform.localRotation = Quaternion.Euler(10f, 0f, 0f);
         racer.cameraLocation = camera.transform;
         Child(car, "Weapons", new Vector3(0f, 1f, 2.5f));
-        Child(car, "Collider_Top", Vector3.zero).AddComponent<BoxCollider>().center = new Vector3(0f, 1f, 0f);
-        BoxCollider bottom = Child(car, "Collider_Bottom", Vector3.zero).AddComponent<BoxCollider>();
-        bottom.center = new Vector3(0f, 0.25f, 0f);
-        bottom.size = new Vector3(2f, 0.5f, 4f);
-        car.transform.Find("Collider_Top").GetComponent<BoxCollider>().size = new Vector3(2f, 1f, 4f);
+        // Hits (shots, missiles, rams) reach the DamageReceiver only through a collider on its own
+        // object: this box, a little larger than the named ones the track scripts look for. Those
+        // are triggers, so that a ram is one collision of this box, not one per collider.
+        BoxCollider hull = car.AddComponent<BoxCollider>();
+        hull.center = new Vector3(0f, 0.8f, 0f);
+        hull.size = new Vector3(2.2f, 1.6f, 4.4f);
+        Box(car, "Collider_Top", new Vector3(0f, 1f, 0f), new Vector3(2f, 1f, 4f)).isTrigger = true;
+        Box(car, "Collider_Bottom", new Vector3(0f, 0.25f, 0f), new Vector3(2f, 0.5f, 4f)).isTrigger = true;
         // A friendly soldier entering this trigger boards the car (FPS_PickMeUpScript); shots pass it.
-        GameObject pickUp = Child(car, "PickUp_Collider", new Vector3(0f, 1f, 0f));
-        pickUp.layer = 2;
-        BoxCollider seat = pickUp.AddComponent<BoxCollider>();
-        seat.size = new Vector3(3f, 2f, 5f);
+        BoxCollider seat = Box(car, "PickUp_Collider", new Vector3(0f, 1f, 0f), new Vector3(3f, 2f, 5f));
         seat.isTrigger = true;
+        seat.gameObject.layer = 2;
         GameObject centre = Child(car, "CenterOfMass", new Vector3(0f, 0.5f, 0.5f));
         Child(car, "dummy_backOfCar", new Vector3(0f, 0.5f, -2f));
         racer.turretTargetTransform = centre.transform;
@@ -161,6 +162,13 @@ public static class PilotPrefab
         child.transform.parent = parent.transform;
         child.transform.localPosition = localPosition;
         return child;
+    }
+
+    static BoxCollider Box(GameObject car, string name, Vector3 localPosition, Vector3 size)
+    {
+        BoxCollider box = Child(car, name, localPosition).AddComponent<BoxCollider>();
+        box.size = size;
+        return box;
     }
 
     static Material NamedMaterial(string name)

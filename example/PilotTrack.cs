@@ -73,6 +73,7 @@ public static class PilotTrack
     {
         GameObject charge = new GameObject("Racer_Charge");
         Host.MakePrefab(charge);
+        charge.layer = 2;
         charge.AddComponent<SphereCollider>().isTrigger = true;
         charge.GetComponent<SphereCollider>().radius = 1.5f;
         charge.AddComponent<MeshRenderer>();
@@ -81,8 +82,10 @@ public static class PilotTrack
         return script;
     }
 
+    // On layer 2, Ignore Raycast, so shots and missile sights pass through it.
     static void Trigger(GameObject go, Vector3 size)
     {
+        go.layer = 2;
         BoxCollider box = go.AddComponent<BoxCollider>();
         box.size = size;
         box.isTrigger = true;

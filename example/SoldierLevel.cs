@@ -54,6 +54,8 @@ public static class SoldierLevel
         BoxCollider box = go.AddComponent<BoxCollider>();
         box.size = size;
         box.isTrigger = true;
+        // Ignore Raycast: shots pass through.
+        go.layer = 2;
         return go;
     }
 

@@ -41,7 +41,7 @@ public static class SoldierPrefab
 
         GameObject model = Child(soldier, "Model", Vector3.zero);
         Child(model, "Body", Vector3.zero).AddComponent<MeshRenderer>();
-        GameObject chest = Child(soldier, "TurretTarget", new Vector3(0f, 0.5f, 0f));
+        GameObject chest = Child(soldier, "TurretTarget", Vector3.zero);
         player.turretTargetTransform = chest.transform;
         target.targetLocation = chest.transform;
         Child(soldier, "Backpack", new Vector3(0f, 0.5f, -0.4f));
@@ -60,6 +60,7 @@ public static class SoldierPrefab
 
         // The soldier boards a car when this trigger meets the car's PickUp_Collider.
         GameObject pickMeUp = Child(soldier, "PickMeUp_Collider", Vector3.zero);
+        pickMeUp.layer = 2;
         SphereCollider pickMeUpCollider = pickMeUp.AddComponent<SphereCollider>();
         pickMeUpCollider.isTrigger = true;
         pickMeUpCollider.radius = 1f;
@@ -67,10 +68,10 @@ public static class SoldierPrefab
 
         player.weaponPrefabs = new GameObject[]
         {
-            Weapon("Pistol", 10f, 10f, 0.3f, 0, 0, true, false),
-            Weapon("AssaultRifle", 8f, 12f, 0.1f, 60, 120, false, false),
-            Weapon("RocketLauncher", 40f, 60f, 1f, 5, 10, false, false),
-            Weapon("Sniper", 50f, 80f, 1.2f, 8, 16, false, true)
+            Weapon("Pistol", 10f, 10f, 0.3f, 100f, 0, 0, true, false),
+            Weapon("AssaultRifle", 8f, 12f, 0.1f, 200f, 60, 120, false, false),
+            Weapon("RocketLauncher", 40f, 60f, 1f, 150f, 5, 10, false, false),
+            Weapon("Sniper", 50f, 80f, 1.2f, 300f, 8, 16, false, true)
         };
         player.switchWeaponSound = NamedClip("SwitchWeapon");
         player.endDamageBoostSound = NamedClip("EndDamageBoost");
@@ -78,7 +79,7 @@ public static class SoldierPrefab
     }
 
     // A hit-scan weapon: its model (glow and team texture), muzzle flash, hit sparks and tracer.
-    static GameObject Weapon(string name, float damage, float damagePremium, float fireRate, int ammo, int ammoPremium, bool infinite, bool zoom)
+    static GameObject Weapon(string name, float damage, float damagePremium, float fireRate, float range, int ammo, int ammoPremium, bool infinite, bool zoom)
     {
         GameObject weapon = new GameObject(name);
         Host.MakePrefab(weapon);
@@ -88,6 +89,7 @@ public static class SoldierPrefab
         gun.damagePremium = damagePremium;
         gun.hasPremium = true;
         gun.fireRate = fireRate;
+        gun.range = range;
         gun.totalAmmo = ammo;
         gun.totalAmmoPremium = ammoPremium;
         gun.isInfiniteAmmo = infinite;

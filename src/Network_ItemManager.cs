@@ -375,7 +375,7 @@ public class Network_ItemManager : MonoBehaviour
 				//Then try to perform the item function
 				m_item.Use(playerInstance.playerScript, useItem[itemIndex].isPremium);
 				
-				networkView.RPC("RPCRemoveItem", RPCMode.Server, redTeam, itemIndex, playerInstance.networkPlayer);
+				networkView.RPC("RPCRemoveItem", RPCMode.All, redTeam, itemIndex, playerInstance.networkPlayer);
 				return true;
 			}
 			else

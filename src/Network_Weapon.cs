@@ -301,7 +301,7 @@ public class Network_Weapon : MonoBehaviour {
 		
 		bool hitSomething = Physics.Raycast(transform.position, fwd, out hit, range);
 		
-		gameObject.SendMessageUpwards("FPSTryPlayShoot");
+		gameObject.SendMessageUpwards("FPSTryPlayShoot", SendMessageOptions.DontRequireReceiver);
 		
 		if (!hitSomething)
 		{

@@ -174,8 +174,10 @@ public class GameLevelTests : IDisposable
         NetworkPlayerScript bob = Teammate("Bob", new Vector3(0f, 0f, 10f));
         bob.transform.rotation = Player().transform.rotation;
         bob.transform.position = Player().transform.position + Player().transform.forward * 10f;
+        // the receiver a remote soldier's startup finds, by which its plate shows its level
+        typeof(NetworkFPSPlayerScript).GetField("damageReceiver", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(bob, bob.hp);
         Host.Frame();
-        Assert.Contains(GUIRecorder.Controls, c => c.Text.StartsWith("Bob"));
+        Assert.True(Play.Shows("Bob (Level 1)"), GUIRecorder.Describe());
         NetworkFlyUpText texts = Find<NetworkFlyUpText>();
         texts.RequestFlyUpText("fly", Color.white, true);
         texts.RequestMessageBarText("bar", Color.white, NetworkFlyUpText.MessageType.ItemPickUpEvent, NetworkFlyUpText.FlyUpTextMode.Self);

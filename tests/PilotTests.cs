@@ -108,8 +108,8 @@ public class PilotTests : IDisposable
         Assert.Equal("2", Level);
         Assert.False(Play.Shows("PilotWrongway"));
 
-        Hold("a", 2f);
-        Host.Frame();
+        // A U-turn to the south, where no checkpoint lies, leaves the red start line's heading.
+        Hold("d", 2f);
         Assert.True(Play.Shows("PilotWrongway"), GUIRecorder.Describe());
     }
 

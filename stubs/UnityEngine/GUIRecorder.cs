@@ -13,6 +13,7 @@ namespace UnityEngine
         {
             public string Kind;
             public string Text;     // the text, else the art's name, else the style's name
+            public string Style;    // a custom style's name, where it is not the text
             public Rect Rect;       // absolute, in GUI screen coordinates (y down)
             public bool Enabled = true;
             public int Depth;       // GUI.depth when drawn (lower is on top)
@@ -44,7 +45,12 @@ namespace UnityEngine
             StringBuilder sb = new StringBuilder();
             foreach (Control c in Controls)
             {
-                sb.Append(c.Kind).Append(" \"").Append((c.Text ?? "").Replace("\n", "\\n")).Append("\" (")
+                sb.Append(c.Kind).Append(" \"").Append((c.Text ?? "").Replace("\n", "\\n")).Append("\" ");
+                if (c.Style != null)
+                {
+                    sb.Append('[').Append(c.Style).Append("] ");
+                }
+                sb.Append('(')
                     .Append(Num(c.Rect.x)).Append(',').Append(Num(c.Rect.y)).Append(',')
                     .Append(Num(c.Rect.width)).Append(',').Append(Num(c.Rect.height)).Append(')');
                 if (c.Kind == "Toggle")
@@ -168,6 +174,11 @@ namespace UnityEngine
             Control c = new Control();
             c.Kind = kind;
             c.Text = NameOf(content, style);
+            if (style != null && !string.IsNullOrEmpty(style.name) && style.name != c.Text
+                && !string.Equals(style.name, kind, StringComparison.OrdinalIgnoreCase))
+            {
+                c.Style = style.name;
+            }
             c.Rect = GUI.ToScreen(position);
             c.Enabled = GUI.enabled;
             c.Depth = GUI.depth;
