@@ -111,7 +111,7 @@ public static class HackerWorld
         GameObject model = Child(turret, "TurretModel", Vector3.zero);
         model.AddComponent<MeshRenderer>();
         ai.turretRoot = model;
-        GameObject gunLocation = Child(turret, "TurretGunLocation", new Vector3(0f, 1.5f, 1.5f));
+        GameObject gunLocation = Child(turret, "TurretGunLocation", new Vector3(0f, 0f, 1.5f));
         gunLocation.AddComponent<NetworkView>();
         Network_TurretGun gun = gunLocation.AddComponent<Network_TurretGun>();
         gun.isInfiniteAmmo = true;

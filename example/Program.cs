@@ -155,6 +155,13 @@ public static class Program
         Vector3 r = found.transform.eulerAngles;
         string line = string.Format(CultureInfo.InvariantCulture, "{0}: position ({1:0.00}, {2:0.00}, {3:0.00}) rotation ({4:0}, {5:0}, {6:0}) {7}",
             name, p.x, p.y, p.z, r.x, r.y, r.z, found.activeInHierarchy ? "active" : "inactive");
+        // Text that the engine would draw on screen or in the world.
+        GUIText guiText = found.GetComponent<GUIText>();
+        if (guiText != null)
+            line += ", text \"" + guiText.text + "\"";
+        TextMesh textMesh = found.GetComponent<TextMesh>();
+        if (textMesh != null)
+            line += ", text \"" + textMesh.text + "\"";
         Camera camera = Camera.main;
         if (camera != null && found.activeInHierarchy)
         {

@@ -182,6 +182,8 @@ public class SoldierTests : IDisposable
     {
         Play.StartGame(Team.Red, GameMode.FPS, 29105);
         NetworkFPSPlayerScript soldier = Soldier();
+        // A damage boost running when a weapon is first picked up keeps on.
+        UseItem(1001, false);
         UseItem(1003, true);
         Assert.Equal(NetworkFPSPlayerScript.Weapon.Pistol, soldier.GetCurrentWeaponEnum());
         Host.Run(1.1f);
@@ -189,9 +191,8 @@ public class SoldierTests : IDisposable
         Assert.NotEqual(NetworkFPSPlayerScript.Weapon.Pistol, soldier.GetCurrentWeaponEnum());
         Assert.True(gun.IsPremium());
         Assert.Equal(gun.totalAmmoPremium, soldier.GetAmmoCount());
-
-        UseItem(1001, false);
         Assert.Equal(gun.damagePremium * 2f, gun.GetDamagePerShot());
+
         UseItem(1002, false);
         Vector3 before = soldier.transform.position;
         Hold("Vertical", 1f, 0.5f);
