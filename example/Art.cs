@@ -1,5 +1,6 @@
-// Blank placeholder art: the game's pictures and skins are not part of its scripts, so each texture
-// is an empty one named after its role, and each skin holds the custom styles the code names.
+// Blank placeholder art: the game's pictures, sounds and skins are not part of its scripts, so each
+// texture or clip is an empty one named after its role, and each skin holds the custom styles the
+// code names.
 using UnityEngine;
 
 public static class Art
@@ -19,17 +20,28 @@ public static class Art
         return textures;
     }
 
+    public static GUIStyle Style(string name)
+    {
+        GUIStyle style = new GUIStyle();
+        style.name = name;
+        style.normal.background = Texture(name);
+        return style;
+    }
+
     public static GUISkin Skin(params string[] customStyles)
     {
         GUISkin skin = ScriptableObject.CreateInstance<GUISkin>();
         GUIStyle[] styles = new GUIStyle[customStyles.Length];
         for (int i = 0; i < styles.Length; i++)
-        {
-            styles[i] = new GUIStyle();
-            styles[i].name = customStyles[i];
-            styles[i].normal.background = Texture(customStyles[i]);
-        }
+            styles[i] = Style(customStyles[i]);
         skin.customStyles = styles;
         return skin;
+    }
+
+    public static AudioClip Clip(string name)
+    {
+        AudioClip clip = new AudioClip();
+        clip.name = name;
+        return clip;
     }
 }

@@ -73,8 +73,8 @@ public static class GameLevel
         score.redEnergyBarPos = new Vector2(40f, 10f);
         score.blueEnergyBarPos = new Vector2(40f, 10f);
         score.energyBarHeight = 20;
-        score.redGuiStyle = Style("RedEnergyBar");
-        score.blueGuiStyle = Style("BlueEnergyBar");
+        score.redGuiStyle = Art.Style("RedEnergyBar");
+        score.blueGuiStyle = Art.Style("BlueEnergyBar");
         score.selfScoreEarnedTextStyle = new GUIStyle();
         score.redGeneratorLight = redLight;
         score.blueGeneratorLight = blueLight;
@@ -94,7 +94,7 @@ public static class GameLevel
         Generator generator = root.AddComponent<Generator>();
         generator.team = team;
 
-        GameObject charges = Child(root, "FPSCharges");
+        GameObject charges = Scenes.Child(root, "FPSCharges");
         Trigger(charges, new Vector3(8f, 8f, 8f));
         charges.AddComponent<NetworkView>();
         GeneratorFPSChargesScript fps = charges.AddComponent<GeneratorFPSChargesScript>();
@@ -102,9 +102,9 @@ public static class GameLevel
         fps.LightningBluePrefab = Lightning("LightningBlue");
         fps.explosionPrefab_Fire = Explosion("ExplosionFire");
         fps.explosionPrefab_Smoke = Explosion("ExplosionSmoke");
-        fps.fpsLightningSound = Clip("SoldierLightning");
+        fps.fpsLightningSound = Art.Clip("SoldierLightning");
 
-        GameObject racer = Child(root, "RacerCollider");
+        GameObject racer = Scenes.Child(root, "RacerCollider");
         Trigger(racer, new Vector3(12f, 8f, 12f));
         racer.AddComponent<NetworkView>();
         GeneratorRacerColliderScript car = racer.AddComponent<GeneratorRacerColliderScript>();
@@ -114,9 +114,9 @@ public static class GameLevel
         car.LightningBluePrefab = fps.LightningBluePrefab;
         car.explosionPrefab_Fire = fps.explosionPrefab_Fire;
         car.explosionPrefab_Smoke = fps.explosionPrefab_Smoke;
-        car.pilotLightningSound = Clip("PilotLightning");
+        car.pilotLightningSound = Art.Clip("PilotLightning");
 
-        GameObject lamp = Child(root, "GeneratorLight");
+        GameObject lamp = Scenes.Child(root, "GeneratorLight");
         lamp.transform.localPosition = new Vector3(0f, 10f, 0f);
         Light light = lamp.AddComponent<Light>();
         DynamicLightScript dynamic = lamp.AddComponent<DynamicLightScript>();
@@ -148,12 +148,12 @@ public static class GameLevel
         manager.itemIconLeftMostPos = new Vector2(150f, 900f);
         manager.itemIconSize = new Vector2(80f, 80f);
         manager.itemIconSpacing = new Vector2(98f, 0f);
-        manager.itemUseFailSound = Clip("ItemUseFail");
+        manager.itemUseFailSound = Art.Clip("ItemUseFail");
         scripts.AddComponent<Network_DEBUGItemFunctions>();
 
-        GameObject list = Child(scripts, "ItemList");
+        GameObject list = Scenes.Child(scripts, "ItemList");
         scripts.GetComponent<StaticItemList>().itemListParent = list.transform;
-        Item<FPSItem_DamageBoost>(list, 1001, "Damage Boost").damageBoostSound = Clip("DamageBoost");
+        Item<FPSItem_DamageBoost>(list, 1001, "Damage Boost").damageBoostSound = Art.Clip("DamageBoost");
         Item<FPSItem_SpeedBoost>(list, 1002, "Speed Boost");
         Item<FPSItem_WeaponChange>(list, 1003, "Weapon Change").weaponsToChooseFrom = new NetworkFPSPlayerScript.Weapon[]
         {
@@ -164,11 +164,11 @@ public static class GameLevel
         Item<FPSWeaponItem>(list, 1005, "Weapon").weightedProbability = 0f;
         Item<RacerItem_Missile>(list, 29231, "Missile");
         RacerItem_Shield shield = Item<RacerItem_Shield>(list, 7651, "Pilot Shield");
-        shield.shieldSound = Clip("PilotShield");
-        shield.shieldSoundPremium = Clip("PilotShieldPremium");
+        shield.shieldSound = Art.Clip("PilotShield");
+        shield.shieldSoundPremium = Art.Clip("PilotShieldPremium");
         RacerItem_SpeedBoost boost = Item<RacerItem_SpeedBoost>(list, 31802, "Boost");
-        boost.boostSound = Clip("PilotBoost");
-        boost.boostSoundPremium = Clip("PilotBoostPremium");
+        boost.boostSound = Art.Clip("PilotBoost");
+        boost.boostSoundPremium = Art.Clip("PilotBoostPremium");
         Item<PuzzleItem_LevelUp>(list, 3001, "Level Up");
         Item<PuzzleItem_StopTime>(list, 3002, "Stop Time");
         Item<PuzzleItem_Turret>(list, 3003, "Turret");
@@ -178,7 +178,7 @@ public static class GameLevel
     // Each item sits on its own child of the list, named after it, with its four icons.
     static T Item<T>(GameObject list, int id, string name) where T : Item
     {
-        GameObject child = Child(list, name.Replace(" ", string.Empty));
+        GameObject child = Scenes.Child(list, name.Replace(" ", string.Empty));
         T item = child.AddComponent<T>();
         item.itemID = id;
         item.itemName = name;
@@ -197,17 +197,17 @@ public static class GameLevel
         GameObject fpsBox = new GameObject("FPSItemBox");
         fpsBox.transform.position = RedSpawn + new Vector3(6f, 0f, 0f);
         Trigger(fpsBox, new Vector3(2f, 2f, 2f));
-        Child(fpsBox, "itemBoxModel").AddComponent<MeshRenderer>();
+        Scenes.Child(fpsBox, "itemBoxModel").AddComponent<MeshRenderer>();
         FPSItemBox soldierBox = fpsBox.AddComponent<FPSItemBox>();
         soldierBox.fpsItemBoxTex = Art.Texture("ItemBoxSoldier");
         soldierBox.racerItemBoxTex = Art.Texture("ItemBoxPilot");
         soldierBox.puzzleItemBoxTex = Art.Texture("ItemBoxHacker");
-        soldierBox.onCollectSound = Clip("ItemBoxCollect");
+        soldierBox.onCollectSound = Art.Clip("ItemBoxCollect");
 
         GameObject racerBox = new GameObject("RacerItemBox");
         racerBox.transform.position = RedSpawn + new Vector3(12f, 0f, 0f);
         Trigger(racerBox, new Vector3(4f, 4f, 4f));
-        Child(racerBox, "racerItemBox").AddComponent<MeshRenderer>();
+        Scenes.Child(racerBox, "racerItemBox").AddComponent<MeshRenderer>();
         RacerItemBox pilotBox = racerBox.AddComponent<RacerItemBox>();
         pilotBox.modeItemIsFor = GameMode.Puzzle;
         pilotBox.fpsItemBoxTex = soldierBox.fpsItemBoxTex;
@@ -221,7 +221,7 @@ public static class GameLevel
     {
         GameObject map = new GameObject("MiniMap");
         MiniMap2D mini = map.AddComponent<MiniMap2D>();
-        mini.miniMapGUIStyle = Style("MiniMap");
+        mini.miniMapGUIStyle = Art.Style("MiniMap");
         mini.miniMapSize = new Vector2(250f, 250f);
         mini.miniMapPosition = new Vector2(1010f, 740f);
         mini.topLeftCornerInWorld = Corner(map, "TopLeft", -100f, 100f);
@@ -237,17 +237,9 @@ public static class GameLevel
 
     static Transform Corner(GameObject map, string name, float x, float z)
     {
-        GameObject corner = Child(map, name);
+        GameObject corner = Scenes.Child(map, name);
         corner.transform.position = new Vector3(x, 0f, z);
         return corner.transform;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        child.transform.localPosition = Vector3.zero;
-        return child;
     }
 
     // A trigger volume on layer 2, "Ignore Raycast", so shots pass through it as in Unity.
@@ -273,20 +265,5 @@ public static class GameLevel
         Host.MakePrefab(explosion);
         explosion.AddComponent<ParticleEmitter>();
         return explosion;
-    }
-
-    static GUIStyle Style(string name)
-    {
-        GUIStyle style = new GUIStyle();
-        style.name = name;
-        style.normal.background = Art.Texture(name);
-        return style;
-    }
-
-    static AudioClip Clip(string name)
-    {
-        AudioClip clip = new AudioClip();
-        clip.name = name;
-        return clip;
     }
 }

@@ -32,17 +32,17 @@ public static class HackerPrefab
         player.BootedLevelDrop = 2;
         player.LevelingLength = 2;
         player.progressBarUpdateSpeed = 0.5f;
-        player.itemCollectSound = Clip("HackerItemCollect");
-        player.levelUpSound = Clip("HackerLevelUp");
-        player.levelDownSound = Clip("HackerLevelDown");
-        player.logoutSound = Clip("HackerLogout");
-        player.loginSound = Clip("HackerLogin");
-        player.bootedSound = Clip("HackerBooted");
-        player.matchSound = Clip("HackerMatch");
+        player.itemCollectSound = Art.Clip("HackerItemCollect");
+        player.levelUpSound = Art.Clip("HackerLevelUp");
+        player.levelDownSound = Art.Clip("HackerLevelDown");
+        player.logoutSound = Art.Clip("HackerLogout");
+        player.loginSound = Art.Clip("HackerLogin");
+        player.bootedSound = Art.Clip("HackerBooted");
+        player.matchSound = Art.Clip("HackerMatch");
 
         HackerGui gui = hacker.AddComponent<HackerGui>();
         gui.hackerGUISkin = Art.Skin("HackerLevelUp_1");
-        gui.defaultGuiStyle = Style("ProgressBar");
+        gui.defaultGuiStyle = Art.Style("ProgressBar");
         gui.progressBarPosX = 60;
         gui.progressBarPosY = 280;
         gui.progressBarWidth = 512;
@@ -71,18 +71,18 @@ public static class HackerPrefab
         gui.MainButtonPosY = 250;
         gui.MainButtonWidth = 160;
         gui.MainButtonHeight = 100;
-        gui.LevelPanelStyle = Style("LevelPanel");
-        gui.LogoutButtonNormalStyle = Style("LogoutButtonNormal");
-        gui.LogoutButtonAttackedStyle = Style("LogoutButtonAttacked");
-        gui.LogoutButtonRefreshStyle = Style("LogoutButtonRefresh");
-        gui.ChallengerNameStyle = Style("ChallengerName");
-        gui.BlinkButtonStyle = Style("BlinkButton");
-        gui.DamageOverlayStyle = Style("DamageOverlay");
+        gui.LevelPanelStyle = Art.Style("LevelPanel");
+        gui.LogoutButtonNormalStyle = Art.Style("LogoutButtonNormal");
+        gui.LogoutButtonAttackedStyle = Art.Style("LogoutButtonAttacked");
+        gui.LogoutButtonRefreshStyle = Art.Style("LogoutButtonRefresh");
+        gui.ChallengerNameStyle = Art.Style("ChallengerName");
+        gui.BlinkButtonStyle = Art.Style("BlinkButton");
+        gui.DamageOverlayStyle = Art.Style("DamageOverlay");
         gui._lockBlinkPeriod = 0.5f;
 
         Bejeweled board = hacker.AddComponent<Bejeweled>();
         board._gui = gui;
-        board.defaultGuiStyle = Style("Jewel");
+        board.defaultGuiStyle = Art.Style("Jewel");
         board.jewelSize = 64;
         board.boardSize = 8;
         board.boardPosX = 60;
@@ -122,33 +122,18 @@ public static class HackerPrefab
         map.PilotIconBlue = Art.Texture("PilotIconBlue");
         map.HackerIconRed = Art.Texture("HackerIconRed");
         map.HackerIconBlue = Art.Texture("HackerIconBlue");
-        map.OwnBaseStyle = Style("OwnBase");
-        map.EnemyBaseStyle = Style("EnemyBase");
-        map.OwnMiddleStyle = Style("OwnMiddle");
-        map.EnemyMiddleStyle = Style("EnemyMiddle");
-        map.UnderlyStyleRed = Style("UnderlyRed");
-        map.UnderlyStyleBlue = Style("UnderlyBlue");
-        map.UnderlyStyleNone = Style("UnderlyNone");
-        map.LockedoutStyle = Style("Lockedout");
-        map.LockedStyle = Style("Locked");
-        map.UnlockedStyleYours = Style("UnlockedYours");
-        map.UnlockedStyleTheirs = Style("UnlockedTheirs");
-        map.PlayerNameStyle = Style("PlayerName");
+        map.OwnBaseStyle = Art.Style("OwnBase");
+        map.EnemyBaseStyle = Art.Style("EnemyBase");
+        map.OwnMiddleStyle = Art.Style("OwnMiddle");
+        map.EnemyMiddleStyle = Art.Style("EnemyMiddle");
+        map.UnderlyStyleRed = Art.Style("UnderlyRed");
+        map.UnderlyStyleBlue = Art.Style("UnderlyBlue");
+        map.UnderlyStyleNone = Art.Style("UnderlyNone");
+        map.LockedoutStyle = Art.Style("Lockedout");
+        map.LockedStyle = Art.Style("Locked");
+        map.UnlockedStyleYours = Art.Style("UnlockedYours");
+        map.UnlockedStyleTheirs = Art.Style("UnlockedTheirs");
+        map.PlayerNameStyle = Art.Style("PlayerName");
         return hacker;
-    }
-
-    static GUIStyle Style(string name)
-    {
-        GUIStyle style = new GUIStyle();
-        style.name = name;
-        style.normal.background = Art.Texture(name);
-        return style;
-    }
-
-    static AudioClip Clip(string name)
-    {
-        AudioClip clip = new AudioClip();
-        clip.name = name;
-        return clip;
     }
 }

@@ -39,7 +39,7 @@ public static class HackerWorld
         rubble.AddComponent<DamageReceiver>();
         UnlockableNodeRubble script = rubble.AddComponent<UnlockableNodeRubble>();
         script.hackerNodeAssociated = unlockable;
-        GameObject rubbleShell = Child(rubble, "RubbleShell", Vector3.zero);
+        GameObject rubbleShell = Scenes.Child(rubble, "RubbleShell", Vector3.zero);
         rubbleShell.AddComponent<MeshRenderer>();
         Racer_Missile_Target shellTarget = rubbleShell.AddComponent<Racer_Missile_Target>();
         shellTarget.targetLocation = rubbleShell.transform;
@@ -58,7 +58,7 @@ public static class HackerWorld
         target.targetLocation = node.transform;
         MiniMapElement element = node.AddComponent<MiniMapElement>();
         element.miniMapDisplayType = MiniMap2D.MiniMapDisplayType.HackerNode;
-        Child(node, "Hackernode", Vector3.zero).AddComponent<MeshRenderer>();
+        Scenes.Child(node, "Hackernode", Vector3.zero).AddComponent<MeshRenderer>();
 
         NetworkHackerNodeScript script = node.AddComponent<NetworkHackerNodeScript>();
         script.NodeId = id;
@@ -78,7 +78,7 @@ public static class HackerWorld
 
         // One turret a node, unlocked from the start only at a team's own base (the Turret item
         // unlocks the others).
-        GameObject turrets = Child(node, "Turrets", Vector3.zero);
+        GameObject turrets = Scenes.Child(node, "Turrets", Vector3.zero);
         script.turretParentGameObject = turrets;
         Turret(turrets, new Vector3(8f, 0f, 0f), baseTeam);
         return script;
@@ -86,7 +86,7 @@ public static class HackerWorld
 
     static void Turret(GameObject parent, Vector3 localPosition, Team unlockedFor)
     {
-        GameObject turret = Child(parent, "SentryTurret", localPosition);
+        GameObject turret = Scenes.Child(parent, "SentryTurret", localPosition);
         turret.tag = "HackerTurret";
         turret.layer = 17;
         turret.AddComponent<NetworkView>();
@@ -106,19 +106,19 @@ public static class HackerWorld
         ai.attackRangeIncreasePerLevel = 2f;
         ai.rotationSpeedIncreasePerLevel = 0.5f;
         ai.maxHealthIncreasePerLevel = 20;
-        ai.activateSound = Clip("TurretActivate");
-        ai.deactivateSound = Clip("TurretDeactivate");
-        GameObject model = Child(turret, "TurretModel", Vector3.zero);
+        ai.activateSound = Art.Clip("TurretActivate");
+        ai.deactivateSound = Art.Clip("TurretDeactivate");
+        GameObject model = Scenes.Child(turret, "TurretModel", Vector3.zero);
         model.AddComponent<MeshRenderer>();
         ai.turretRoot = model;
-        GameObject gunLocation = Child(turret, "TurretGunLocation", new Vector3(0f, 0f, 1.5f));
+        GameObject gunLocation = Scenes.Child(turret, "TurretGunLocation", new Vector3(0f, 0f, 1.5f));
         gunLocation.AddComponent<NetworkView>();
         Network_TurretGun gun = gunLocation.AddComponent<Network_TurretGun>();
         gun.isInfiniteAmmo = true;
         gun.damage = 5f;
         gun.range = 60f;
-        gun.weaponSound = Clip("TurretShot");
-        gun.muzzleFlash = Child(gunLocation, "MuzzleFlash", Vector3.zero).AddComponent<MeshRenderer>();
+        gun.weaponSound = Art.Clip("TurretShot");
+        gun.muzzleFlash = Scenes.Child(gunLocation, "MuzzleFlash", Vector3.zero).AddComponent<MeshRenderer>();
     }
 
     static GameObject Beam(string name)
@@ -127,20 +127,5 @@ public static class HackerWorld
         Host.MakePrefab(beam);
         beam.AddComponent<MeshRenderer>().enabled = false;
         return beam;
-    }
-
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        child.transform.localPosition = localPosition;
-        return child;
-    }
-
-    static AudioClip Clip(string name)
-    {
-        AudioClip clip = new AudioClip();
-        clip.name = name;
-        return clip;
     }
 }

@@ -46,12 +46,12 @@ public static class PilotPrefab
         gui.levelX = 120;
         laps.myGUIscript = gui;
 
-        GameObject camera = Child(car, "Main_Camera", new Vector3(0f, 3f, -8f));
+        GameObject camera = Scenes.Child(car, "Main_Camera", new Vector3(0f, 3f, -8f));
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         camera.transform.localRotation = Quaternion.Euler(10f, 0f, 0f);
         racer.cameraLocation = camera.transform;
-        Child(car, "Weapons", new Vector3(0f, 1f, 2.5f));
+        Scenes.Child(car, "Weapons", new Vector3(0f, 1f, 2.5f));
         // Hits (shots, missiles, rams) reach the DamageReceiver only through a collider on its own
         // object: this box, a little larger than the named ones the track scripts look for. Those
         // are triggers, so that a ram is one collision of this box, not one per collider.
@@ -64,55 +64,55 @@ public static class PilotPrefab
         BoxCollider seat = Box(car, "PickUp_Collider", new Vector3(0f, 1f, 0f), new Vector3(3f, 2f, 5f));
         seat.isTrigger = true;
         seat.gameObject.layer = 2;
-        GameObject centre = Child(car, "CenterOfMass", new Vector3(0f, 0.5f, 0.5f));
-        Child(car, "dummy_backOfCar", new Vector3(0f, 0.5f, -2f));
+        GameObject centre = Scenes.Child(car, "CenterOfMass", new Vector3(0f, 0.5f, 0.5f));
+        Scenes.Child(car, "dummy_backOfCar", new Vector3(0f, 0.5f, -2f));
         racer.turretTargetTransform = centre.transform;
         target.targetLocation = centre.transform;
-        racer.myRespawnGameObject = Child(car, "RespawnPoint", Vector3.zero);
+        racer.myRespawnGameObject = Scenes.Child(car, "RespawnPoint", Vector3.zero);
 
-        GameObject model = Child(car, "Model", Vector3.zero);
-        Child(model, "Body", Vector3.zero).AddComponent<MeshRenderer>();
-        GameObject rig = Child(model, "CarRig", Vector3.zero);
+        GameObject model = Scenes.Child(car, "Model", Vector3.zero);
+        Scenes.Child(model, "Body", Vector3.zero).AddComponent<MeshRenderer>();
+        GameObject rig = Scenes.Child(model, "CarRig", Vector3.zero);
         rig.AddComponent<Animation>();
         RacerAnimationControllerScript anim = rig.AddComponent<RacerAnimationControllerScript>();
-        anim.carGunJoint = Child(rig, "carGunJoint", Vector3.zero).transform;
-        anim.carGunCoverJoint = Child(rig, "carGunCoverJoint", Vector3.zero).transform;
-        anim.passengerGunJoint = Child(rig, "passengerGunJoint", Vector3.zero).transform;
-        anim.passengerGunCoverJoint = Child(rig, "passengerGunCoverJoint", Vector3.zero).transform;
-        anim.chargeJoint = Child(rig, "chargeJoint", Vector3.zero).transform;
-        anim.chargeCover1Joint = Child(rig, "chargeCover1Joint", Vector3.zero).transform;
-        anim.chargeCover2Joint = Child(rig, "chargeCover2Joint", Vector3.zero).transform;
-        anim.chargeCover3Joint = Child(rig, "chargeCover3Joint", Vector3.zero).transform;
-        anim.chargeCover4Joint = Child(rig, "chargeCover4Joint", Vector3.zero).transform;
+        anim.carGunJoint = Scenes.Child(rig, "carGunJoint", Vector3.zero).transform;
+        anim.carGunCoverJoint = Scenes.Child(rig, "carGunCoverJoint", Vector3.zero).transform;
+        anim.passengerGunJoint = Scenes.Child(rig, "passengerGunJoint", Vector3.zero).transform;
+        anim.passengerGunCoverJoint = Scenes.Child(rig, "passengerGunCoverJoint", Vector3.zero).transform;
+        anim.chargeJoint = Scenes.Child(rig, "chargeJoint", Vector3.zero).transform;
+        anim.chargeCover1Joint = Scenes.Child(rig, "chargeCover1Joint", Vector3.zero).transform;
+        anim.chargeCover2Joint = Scenes.Child(rig, "chargeCover2Joint", Vector3.zero).transform;
+        anim.chargeCover3Joint = Scenes.Child(rig, "chargeCover3Joint", Vector3.zero).transform;
+        anim.chargeCover4Joint = Scenes.Child(rig, "chargeCover4Joint", Vector3.zero).transform;
         rig.AddComponent<NetworkSyncAnimation_Racer>();
         // The passenger turret follows a passenger's camera; the car enables it when one boards.
-        GameObject turret = Child(anim.passengerGunJoint.gameObject, "PassengerTurret", Vector3.zero);
+        GameObject turret = Scenes.Child(anim.passengerGunJoint.gameObject, "PassengerTurret", Vector3.zero);
         turret.AddComponent<PassengerTurretControlScript>().enabled = false;
 
-        GameObject bonnet = Child(car, "OnBonnetCharges", new Vector3(0f, 1.5f, 1f));
+        GameObject bonnet = Scenes.Child(car, "OnBonnetCharges", new Vector3(0f, 1.5f, 1f));
         bonnet.AddComponent<ParticleEmitter>();
         bonnet.AddComponent<ParticleRenderer>();
         OnBonnetScript onBonnet = bonnet.AddComponent<OnBonnetScript>();
         onBonnet.RedChargeMaterial = NamedMaterial("RedCharge");
         onBonnet.BlueChargeMaterial = NamedMaterial("BlueCharge");
-        GameObject trail = Child(car, "TrailingCharges", new Vector3(0f, 0.5f, -2f));
+        GameObject trail = Scenes.Child(car, "TrailingCharges", new Vector3(0f, 0.5f, -2f));
         trail.AddComponent<ParticleEmitter>();
         trail.AddComponent<ParticleRenderer>();
         TrailingScript trailing = trail.AddComponent<TrailingScript>();
         trailing.RedChargeMaterial = onBonnet.RedChargeMaterial;
         trailing.BlueChargeMaterial = onBonnet.BlueChargeMaterial;
 
-        GameObject shield = Child(car, "Shield", new Vector3(0f, 1f, 0f));
+        GameObject shield = Scenes.Child(car, "Shield", new Vector3(0f, 1f, 0f));
         shield.AddComponent<MeshRenderer>();
         shield.AddComponent<ShieldUvAnimationScript>().iSpeed = 0.5f;
         racer.shield = shield.transform;
-        GameObject shadow = Child(car, "BlobShadow", new Vector3(0f, 8f, 0f));
+        GameObject shadow = Scenes.Child(car, "BlobShadow", new Vector3(0f, 8f, 0f));
         shadow.AddComponent<Projector>();
         shadow.AddComponent<BlobShadowController>();
 
         AntiRollBar rollBar = car.AddComponent<AntiRollBar>();
-        rollBar.wheel1 = Child(car, "WheelFrontLeft", new Vector3(-1f, 0f, 1.5f)).AddComponent<Wheel>();
-        rollBar.wheel2 = Child(car, "WheelFrontRight", new Vector3(1f, 0f, 1.5f)).AddComponent<Wheel>();
+        rollBar.wheel1 = Scenes.Child(car, "WheelFrontLeft", new Vector3(-1f, 0f, 1.5f)).AddComponent<Wheel>();
+        rollBar.wheel2 = Scenes.Child(car, "WheelFrontRight", new Vector3(1f, 0f, 1.5f)).AddComponent<Wheel>();
 
         racer.racerMissileLauncherPrefab = MissileLauncher();
         return car;
@@ -129,9 +129,9 @@ public static class PilotPrefab
         weapon.damage = 60f;
         weapon.fireRate = 0.5f;
         weapon.projectile = Missile();
-        weapon.weaponSound = NamedClip("MissileLaunch");
-        Child(launcher, "launchPosition", new Vector3(0f, 0f, 0.5f));
-        GameObject flash = Child(launcher, "MuzzleFlash", Vector3.zero);
+        weapon.weaponSound = Art.Clip("MissileLaunch");
+        Scenes.Child(launcher, "launchPosition", new Vector3(0f, 0f, 0.5f));
+        GameObject flash = Scenes.Child(launcher, "MuzzleFlash", Vector3.zero);
         weapon.muzzleFlash = flash.AddComponent<MeshRenderer>();
         return launcher;
     }
@@ -150,23 +150,15 @@ public static class PilotPrefab
         Host.MakePrefab(explosion);
         explosion.AddComponent<ParticleEmitter>();
         damage.explosion = explosion;
-        GameObject smoke = Child(missile, "SmokeTrail", Vector3.zero);
+        GameObject smoke = Scenes.Child(missile, "SmokeTrail", Vector3.zero);
         smoke.AddComponent<ParticleEmitter>();
         damage.smokeTrail = smoke.transform;
         return body;
     }
 
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        child.transform.localPosition = localPosition;
-        return child;
-    }
-
     static BoxCollider Box(GameObject car, string name, Vector3 localPosition, Vector3 size)
     {
-        BoxCollider box = Child(car, name, localPosition).AddComponent<BoxCollider>();
+        BoxCollider box = Scenes.Child(car, name, localPosition).AddComponent<BoxCollider>();
         box.size = size;
         return box;
     }
@@ -176,12 +168,5 @@ public static class PilotPrefab
         Material material = new Material();
         material.name = name;
         return material;
-    }
-
-    static AudioClip NamedClip(string name)
-    {
-        AudioClip clip = new AudioClip();
-        clip.name = name;
-        return clip;
     }
 }

@@ -37,7 +37,7 @@ public static class PilotTrack
         pad.transform.parent = track.transform;
         pad.transform.position = new Vector3(0f, 1f, 0f);
         Trigger(pad, new Vector3(4f, 4f, 8f));
-        pad.AddComponent<RacerSpeedBoostPad>().boostSound = Clip("SpeedPad");
+        pad.AddComponent<RacerSpeedBoostPad>().boostSound = Art.Clip("SpeedPad");
 
         GameObject target = new GameObject("MissileTarget");
         target.tag = "MissileTarget";
@@ -78,7 +78,7 @@ public static class PilotTrack
         charge.GetComponent<SphereCollider>().radius = 1.5f;
         charge.AddComponent<MeshRenderer>();
         Racer_Charge script = charge.AddComponent<Racer_Charge>();
-        script.onCollectSound = Clip("ChargeCollect");
+        script.onCollectSound = Art.Clip("ChargeCollect");
         return script;
     }
 
@@ -89,12 +89,5 @@ public static class PilotTrack
         BoxCollider box = go.AddComponent<BoxCollider>();
         box.size = size;
         box.isTrigger = true;
-    }
-
-    static AudioClip Clip(string name)
-    {
-        AudioClip clip = new AudioClip();
-        clip.name = name;
-        return clip;
     }
 }

@@ -12,4 +12,17 @@ public static class Scenes
         Host.RegisterScene("Level-Gauntlet", GameLevel.Build);
         Host.RegisterScene("Level-Gorge", GameLevel.Build);
     }
+
+    public static GameObject Child(GameObject parent, string name)
+    {
+        return Child(parent, name, Vector3.zero);
+    }
+
+    public static GameObject Child(GameObject parent, string name, Vector3 localPosition)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.parent = parent.transform;
+        child.transform.localPosition = localPosition;
+        return child;
+    }
 }

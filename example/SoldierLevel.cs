@@ -23,7 +23,7 @@ public static class SoldierLevel
         MiniMapElement element = charge.AddComponent<MiniMapElement>();
         element.miniMapDisplayType = MiniMap2D.MiniMapDisplayType.SoldierCharge;
         element.team = Team.Neutral;
-        Child(charge, "SoldierChargeModel").AddComponent<MeshRenderer>();
+        Scenes.Child(charge, "SoldierChargeModel").AddComponent<MeshRenderer>();
 
         GameObject pad = Trigger("JumpPad", JumpPad, new Vector3(3f, 3f, 3f));
         JumpPadScript jump = pad.AddComponent<JumpPadScript>();
@@ -57,13 +57,5 @@ public static class SoldierLevel
         // Ignore Raycast: shots pass through.
         go.layer = 2;
         return go;
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        child.transform.localPosition = Vector3.zero;
-        return child;
     }
 }

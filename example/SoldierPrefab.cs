@@ -39,14 +39,14 @@ public static class SoldierPrefab
             "SoldierLevel_Red", "SoldierHealth_Red", "SoldierAmmo_Red", "SoldierWeapon_Red", "SoldierChargeOn_Red", "SoldierChargeOff_Red",
             "SoldierLevel_Blue", "SoldierHealth_Blue", "SoldierAmmo_Blue", "SoldierWeapon_Blue", "SoldierChargeOn_Blue", "SoldierChargeOff_Blue");
 
-        GameObject model = Child(soldier, "Model", Vector3.zero);
-        Child(model, "Body", Vector3.zero).AddComponent<MeshRenderer>();
-        GameObject chest = Child(soldier, "TurretTarget", Vector3.zero);
+        GameObject model = Scenes.Child(soldier, "Model", Vector3.zero);
+        Scenes.Child(model, "Body", Vector3.zero).AddComponent<MeshRenderer>();
+        GameObject chest = Scenes.Child(soldier, "TurretTarget", Vector3.zero);
         player.turretTargetTransform = chest.transform;
         target.targetLocation = chest.transform;
-        Child(soldier, "Backpack", new Vector3(0f, 0.5f, -0.4f));
+        Scenes.Child(soldier, "Backpack", new Vector3(0f, 0.5f, -0.4f));
 
-        GameObject camera = Child(soldier, "PlayerCamera", new Vector3(0f, 0.8f, 0f));
+        GameObject camera = Scenes.Child(soldier, "PlayerCamera", new Vector3(0f, 0.8f, 0f));
         camera.tag = "MainCamera";
         camera.AddComponent<Camera>();
         camera.AddComponent<FPSCameraController>();
@@ -55,11 +55,11 @@ public static class SoldierPrefab
         cameraLook.sensitivityX = 3f;
         cameraLook.sensitivityY = 3f;
         player.cameraLocation = camera.transform;
-        Child(camera, "Weapons", Vector3.zero);
-        Child(camera, "FPS_Crosshair", Vector3.zero).AddComponent<FPS_Crosshair>().crosshairTexture = Art.Texture("Crosshair");
+        Scenes.Child(camera, "Weapons", Vector3.zero);
+        Scenes.Child(camera, "FPS_Crosshair", Vector3.zero).AddComponent<FPS_Crosshair>().crosshairTexture = Art.Texture("Crosshair");
 
         // The soldier boards a car when this trigger meets the car's PickUp_Collider.
-        GameObject pickMeUp = Child(soldier, "PickMeUp_Collider", Vector3.zero);
+        GameObject pickMeUp = Scenes.Child(soldier, "PickMeUp_Collider", Vector3.zero);
         pickMeUp.layer = 2;
         SphereCollider pickMeUpCollider = pickMeUp.AddComponent<SphereCollider>();
         pickMeUpCollider.isTrigger = true;
@@ -73,8 +73,8 @@ public static class SoldierPrefab
             Weapon("RocketLauncher", 40f, 60f, 1f, 150f, 5, 10, false, false),
             Weapon("Sniper", 50f, 80f, 1.2f, 300f, 8, 16, false, true)
         };
-        player.switchWeaponSound = NamedClip("SwitchWeapon");
-        player.endDamageBoostSound = NamedClip("EndDamageBoost");
+        player.switchWeaponSound = Art.Clip("SwitchWeapon");
+        player.endDamageBoostSound = Art.Clip("EndDamageBoost");
         return soldier;
     }
 
@@ -97,10 +97,10 @@ public static class SoldierPrefab
         gun.zoom = zoom;
         gun.zoomValue = 20;
         gun.zoomSensitivityModifier = 0.3f;
-        gun.weaponSound = NamedClip(name + "Shot");
-        gun.muzzleFlash = Child(weapon, "MuzzleFlash", new Vector3(0f, 0f, 1f)).AddComponent<MeshRenderer>();
-        Child(weapon, "Sparks", Vector3.zero).AddComponent<ParticleEmitter>();
-        GameObject model = Child(weapon, "WeaponModel", Vector3.zero);
+        gun.weaponSound = Art.Clip(name + "Shot");
+        gun.muzzleFlash = Scenes.Child(weapon, "MuzzleFlash", new Vector3(0f, 0f, 1f)).AddComponent<MeshRenderer>();
+        Scenes.Child(weapon, "Sparks", Vector3.zero).AddComponent<ParticleEmitter>();
+        GameObject model = Scenes.Child(weapon, "WeaponModel", Vector3.zero);
         model.AddComponent<MeshRenderer>();
         WeaponModelGraphicsScript graphics = model.AddComponent<WeaponModelGraphicsScript>();
         graphics.redWeaponTex = Art.Texture(name + "Red");
@@ -111,20 +111,5 @@ public static class SoldierPrefab
         tracer.AddComponent<TracerFire_BulletScript>();
         gun.tracerFirePrefab = tracer;
         return weapon;
-    }
-
-    static GameObject Child(GameObject parent, string name, Vector3 localPosition)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.parent = parent.transform;
-        child.transform.localPosition = localPosition;
-        return child;
-    }
-
-    static AudioClip NamedClip(string name)
-    {
-        AudioClip clip = new AudioClip();
-        clip.name = name;
-        return clip;
     }
 }

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class DamageReceiver : DamageReceiverComponent
 {
-	public float health = 100;
+	private float health = 100;
 	public int maxHealth = 100;
 	public bool canReceiveDamage = true;
 	public int sizeOfLastHealthLoss;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 // for a rematch and closes the board.
 public class EndGameStatBoardGUI : MonoBehaviour
 {
-	public GUISkin guiSkin;
 	public bool isVisible;
 	
 	// Stats where the lowest value is the best one.
@@ -43,8 +42,7 @@ public class EndGameStatBoardGUI : MonoBehaviour
 			}
 		}
 		
-		NetworkPlayerNode node = connectionInfo.GetNetworkPlayerNode(player);
-		EndGameStatStorer newStore = new EndGameStatStorer(player, node != null ? node.playerName : player.ToString());
+		EndGameStatStorer newStore = new EndGameStatStorer(player, connectionInfo.GetNetworkPlayerNode(player).playerName);
 		statStores.Add(newStore);
 		return newStore;
 	}
@@ -85,14 +83,9 @@ public class EndGameStatBoardGUI : MonoBehaviour
 	
 	void OnGUI()
 	{
-		if(!isVisible || connectionInfo == null)
+		if(!isVisible)
 		{
 			return;
-		}
-		
-		if(guiSkin != null)
-		{
-			GUI.skin = guiSkin;
 		}
 		
 		GUI.matrix = Matrix4x4.TRS(new Vector3(0, 0, 0), Quaternion.identity, new Vector3(Screen.width / GUIGlobals.nativeHorizontalResolution, Screen.height / GUIGlobals.nativeVerticalResolution, 1));

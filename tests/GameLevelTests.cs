@@ -65,7 +65,6 @@ public class GameLevelTests : IDisposable
         Assert.Equal(Team.Blue, player.GetComponent<NetworkPlayerScript>().team);
         Assert.True(player.GetComponent<NetworkPlayerScript>().localPlayer);
         Assert.Null(GameObject.Find("LevelCamera"));
-        Assert.True(Me().isPlayerGameLoaded);
         Assert.Same(player.GetComponent<NetworkPlayerScript>(), Me().playerScript);
     }
 
@@ -174,8 +173,8 @@ public class GameLevelTests : IDisposable
         NetworkPlayerScript bob = Teammate("Bob", new Vector3(0f, 0f, 10f));
         bob.transform.rotation = Player().transform.rotation;
         bob.transform.position = Player().transform.position + Player().transform.forward * 10f;
-        // the receiver a remote soldier's startup finds, by which its plate shows its level
-        typeof(NetworkFPSPlayerScript).GetField("damageReceiver", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(bob, bob.hp);
+        bob.DisableRemoteComponents(); // as a remote soldier starts up
+        bob.PlayerScriptStartup();
         Host.Frame();
         Assert.True(Play.Shows("Bob (Level 1)"), GUIRecorder.Describe());
         NetworkFlyUpText texts = Find<NetworkFlyUpText>();

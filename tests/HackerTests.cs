@@ -121,7 +121,7 @@ public class HackerTests : IDisposable
     // Another player of that team, as the connection info lists it.
     static NetworkPlayerNode Other(string name, Team team)
     {
-        NetworkPlayer player = (NetworkPlayer)typeof(NetworkPlayer).GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance)[0].Invoke(new object[] { 1 });
+        NetworkPlayer player = Play.Player(1);
         NetworkPlayerNode node = new NetworkPlayerNode(name, player);
         node.playerDecisionInfo.currentSelectedTeam = team;
         HelperFunctions.FindObjectOfType<NetworkPlayerConnectionInfo>().playerList.Add(node);

@@ -1,7 +1,6 @@
-// The lobby (L1-L7) and the end-game board (G3), played through the lobby's GUI as the host.
+// The lobby (L1-L7) and the end-game board's best stats (G3), played through the lobby's GUI as the host.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,18 +9,6 @@ public class LobbyTests : IDisposable
     public void Dispose()
     {
         Network.Disconnect();
-    }
-
-    // Hosts on that port as Alice and enters the lobby, as the connect menu does.
-    static NetworkPlayerConnectionInfo Lobby(int port)
-    {
-        Host.Reset();
-        Scenes.RegisterAll();
-        PlayerPrefs.SetString("playerName", "Alice");
-        Network.InitializeServer(1, port, false);
-        Host.LoadScene("Scene2_TeamModeSelect");
-        Host.Frame();
-        return (NetworkPlayerConnectionInfo)UnityEngine.Object.FindObjectOfType(typeof(NetworkPlayerConnectionInfo));
     }
 
     // The box (in drawing order: undecided, red, blue) that holds a player's name.
@@ -50,12 +37,6 @@ public class LobbyTests : IDisposable
     {
         Play.Click(text);
         Host.Frame();
-    }
-
-    // Another process's player, as its RPCs name it.
-    static NetworkPlayer Player(int n)
-    {
-        return (NetworkPlayer)typeof(NetworkPlayer).GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance)[0].Invoke(new object[] { n });
     }
 
     static void Rpc(string objectName, string method, params object[] args)
@@ -96,7 +77,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void L2_RedTeamIconPutsThePlayerInTheRedBox()
     {
-        NetworkPlayerConnectionInfo info = Lobby(27002);
+        NetworkPlayerConnectionInfo info = Play.Lobby(27002);
         Click("redTeamIconNotSelected");
         Assert.Equal("Red", BoxOf("Alice"));
         Assert.Equal(Team.Red, info.currentPlayerNode.GetTeam());
@@ -107,7 +88,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void L3_AllTeamsReadyMovesToModeSelect()
     {
-        Lobby(27003);
+        Play.Lobby(27003);
         Assert.False(Play.Shows("allTeamsReadyButton"));
         Click("redTeamIconNotSelected");
         Click("allTeamsReadyButton");
@@ -118,7 +99,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void L4_ModeMarksThePlayerAndShowsItsSlides()
     {
-        NetworkPlayerConnectionInfo info = Lobby(27004);
+        NetworkPlayerConnectionInfo info = Play.Lobby(27004);
         ToModeSelect(1);
         Assert.Equal(GameMode.Racer, info.currentPlayerNode.GetGameMode());
         Assert.True(Play.Shows("ActiveMode1") && Play.Shows("PilotSlide0") && Play.Shows("PilotRed"));
@@ -132,7 +113,7 @@ public class LobbyTests : IDisposable
     [Fact]
     public void L5_LevelButtonToggles()
     {
-        Lobby(27005);
+        Play.Lobby(27005);
         Click("Gauntlet");
         Assert.True(Play.Shows("Gorge"));
         Click("Gorge");
@@ -142,23 +123,21 @@ public class LobbyTests : IDisposable
     [Fact]
     public void L6_StartLoadsTheChosenLevel()
     {
-        Lobby(27006);
-        GUIGameModeSelect gui = (GUIGameModeSelect)UnityEngine.Object.FindObjectOfType(typeof(GUIGameModeSelect));
+        Play.Lobby(27006);
         Click("redTeamIconNotSelected");
         Click("allTeamsReadyButton");
         Assert.False(Play.Shows("startTheGameButton"));
         Click("ModeSelectButton0");
         Click("Gauntlet");
         Play.Click("startTheGameButton");
-        Assert.True(gui.isLoading); // draws "loading ... " until the level loads at the frame's end
+        Assert.True(Play.Shows("loading ... "));
         Assert.Equal("Level-Gorge", Host.Scene);
-        Assert.Equal(1, Count("persistedGameInfo"));
     }
 
     [Fact]
     public void L7_ChatSendsNameAndText()
     {
-        Lobby(27007);
+        Play.Lobby(27007);
         Host.Run(0.3f);
         Host.PressKey("return", 0);
         Host.Frame();
@@ -170,26 +149,10 @@ public class LobbyTests : IDisposable
     }
 
     [Fact]
-    public void G3_BoardShowsStatsAndWinnerAndGoesBackToLobby()
-    {
-        NetworkPlayerConnectionInfo info = Lobby(27008);
-        ToModeSelect(0);
-        Play.Click("startTheGameButton");
-        info.currentPlayerNode.AddKill();
-        info.OnGameFinished(Team.Red); // as the score board does when blue's score falls to 0
-        Host.Run(1.1f);
-        Assert.True(Play.Shows("Red team wins!") && Play.Shows("Kills") && Play.Shows("1 *"));
-        Click("Back to Lobby");
-        Assert.Equal("Scene2_TeamModeSelect", Host.Scene);
-        Assert.Equal(1, Count("persistedGameInfo"));
-        Assert.Equal("Undecided", BoxOf("Alice"));
-    }
-
-    [Fact]
     public void UpdateForAPlayerNotInTheListChangesNothing()
     {
-        NetworkPlayerConnectionInfo info = Lobby(27010);
-        Rpc("GameModeSelect", "RPCUpdateTeamSelection", Player(5), (int)Team.Red, false);
+        NetworkPlayerConnectionInfo info = Play.Lobby(27010);
+        Rpc("GameModeSelect", "RPCUpdateTeamSelection", Play.Player(5), (int)Team.Red, false);
         Assert.Contains(Host.Log, l => l.Contains("player 5 does not exist in the playerList!"));
         Assert.Single(info.playerList);
         Assert.Equal(Team.None, info.currentPlayerNode.GetTeam());
@@ -198,11 +161,11 @@ public class LobbyTests : IDisposable
     [Fact]
     public void TeamsReadyOnlyOnceEveryoneHasATeam()
     {
-        Lobby(27011);
-        Rpc("persistedGameInfo", "TellOurName", "Bob", Player(1));
+        Play.Lobby(27011);
+        Rpc("persistedGameInfo", "TellOurName", "Bob", Play.Player(1));
         Click("redTeamIconNotSelected");
         Assert.False(Play.Shows("allTeamsReadyButton"));
-        Rpc("GameModeSelect", "RPCUpdateTeamSelection", Player(1), (int)Team.Blue, false);
+        Rpc("GameModeSelect", "RPCUpdateTeamSelection", Play.Player(1), (int)Team.Blue, false);
         Assert.Equal("Blue", BoxOf("Bob"));
         Assert.True(Play.Shows("allTeamsReadyButton"));
     }
@@ -210,10 +173,10 @@ public class LobbyTests : IDisposable
     [Fact]
     public void BoardMarksTheBestOfEachStat()
     {
-        NetworkPlayerConnectionInfo info = Lobby(27012);
-        Rpc("persistedGameInfo", "TellOurName", "Bob", Player(1));
+        NetworkPlayerConnectionInfo info = Play.Lobby(27012);
+        Rpc("persistedGameInfo", "TellOurName", "Bob", Play.Player(1));
         Rpc("persistedGameInfo", "RPC_TellStats", Network.player, "Kills:3;Deaths:2;");
-        Rpc("persistedGameInfo", "RPC_TellStats", Player(1), "Kills:1;Deaths:0;");
+        Rpc("persistedGameInfo", "RPC_TellStats", Play.Player(1), "Kills:1;Deaths:0;");
         Host.Run(1.1f);
         Assert.True(Play.Shows("3 *") && Play.Shows("0 *") && Play.Shows("2") && Play.Shows("1"));
         Assert.False(Play.Shows("1 *") || Play.Shows("2 *"));

@@ -247,7 +247,7 @@ public class PilotTests : IDisposable
         Assert.Equal("0", Health);
         Assert.Equal(2, car.GetLevel());
         Assert.Equal(0, counter.GetNumCharges());
-        Assert.Contains("Deaths", car.GetPlayerNode().DEBUG_GetStats());
+        Assert.Contains("Deaths:1;", car.GetPlayerNode().DEBUG_GetStats());
         Host.Run(3.1f);
         Assert.Equal(GameLevel.RedSpawn, car.transform.position);
         Assert.Equal("100", Health);

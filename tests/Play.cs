@@ -1,5 +1,6 @@
 // Plays the game as the example program does: the same scenes, frames, keys and GUI clicks.
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -30,9 +31,8 @@ public static class Play
         return GUIRecorder.Controls.Any(c => c.Text == text);
     }
 
-    // Hosts on that port as Alice, picks the team and the mode in the lobby's GUI, the level with the
-    // server's level button, starts the game and runs frames until the player has spawned.
-    public static void StartGame(Team team, GameMode mode, int port, string level = "Level-Gauntlet")
+    // Hosts on that port as Alice and enters the lobby, as the connect menu does.
+    public static NetworkPlayerConnectionInfo Lobby(int port)
     {
         Host.Reset();
         Scenes.RegisterAll();
@@ -40,6 +40,20 @@ public static class Play
         Network.InitializeServer(1, port, false);
         Host.LoadScene("Scene2_TeamModeSelect");
         Host.Frame();
+        return HelperFunctions.FindObjectOfType<NetworkPlayerConnectionInfo>();
+    }
+
+    // Another process's player, as its RPCs name it.
+    public static NetworkPlayer Player(int number)
+    {
+        return (NetworkPlayer)typeof(NetworkPlayer).GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance)[0].Invoke(new object[] { number });
+    }
+
+    // Hosts on that port as Alice, picks the team and the mode in the lobby's GUI, the level with the
+    // server's level button, starts the game and runs frames until the player has spawned.
+    public static void StartGame(Team team, GameMode mode, int port, string level = "Level-Gauntlet")
+    {
+        Lobby(port);
         foreach (string button in new[] { team == Team.Red ? "redTeamIconNotSelected" : "blueTeamIconNotSelected",
             "allTeamsReadyButton", "ModeSelectButton" + (int)mode, level == "Level-Gorge" ? "Gauntlet" : null, "startTheGameButton" })
         {

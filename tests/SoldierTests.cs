@@ -53,8 +53,7 @@ public class SoldierTests : IDisposable
         target.AddComponent<NetworkView>();
         target.AddComponent<NetworkFPSPlayerScript>().team = team;
         DamageReceiver hp = target.GetComponent<DamageReceiver>();
-        hp.maxHealth = 1000;
-        hp.health = 1000;
+        hp.UpgradeHealth(1000, 1000);
         return hp;
     }
 
