@@ -1,4 +1,6 @@
-// Level-Gauntlet and Level-Gorge: the level's scripts, spawn points, generators, item boxes, cameras and minimap, and the player prefabs; the soldier's, pilot's and hacker's content comes from SoldierLevel, PilotTrack and HackerWorld.
+// Level-Gauntlet and Level-Gorge: the level's scripts, spawn points, generators, item boxes, cameras
+// and minimap, and the player prefabs; the soldier's, pilot's and hacker's content comes from
+// SoldierLevel, PilotTrack and HackerWorld.
 // Layout (seen from above, +x to the right): the red side at the left, the blue side at the right.
 // Red spawns at (-20, 1, 0) facing +x, blue at (20, 1, 0) facing -x; the soldier's item box lies 6
 // units ahead of the red spawn, the pilot's box 12; the generators stand at x = -60 and x = 60.
