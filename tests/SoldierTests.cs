@@ -18,6 +18,12 @@ public class SoldierTests : IDisposable
         return GameObject.FindWithTag("GameModePlayer").GetComponent<NetworkFPSPlayerScript>();
     }
 
+    // The weapon the soldier holds: the only one of its weapons that is active.
+    static Network_Weapon Weapon(NetworkFPSPlayerScript soldier)
+    {
+        return soldier.GetComponentsInChildren<Network_Weapon>().Single(w => w.gameObject.activeInHierarchy);
+    }
+
     static NetworkPlayerNode Me()
     {
         return Find<NetworkPlayerConnectionInfo>().currentPlayerNode;
@@ -186,7 +192,7 @@ public class SoldierTests : IDisposable
         UseItem(1003, true);
         Assert.Equal(NetworkFPSPlayerScript.Weapon.Pistol, soldier.GetCurrentWeaponEnum());
         Host.Run(1.1f);
-        Network_Weapon gun = soldier.GetComponentsInChildren<Network_Weapon>().Single(w => w.gameObject.activeInHierarchy);
+        Network_Weapon gun = Weapon(soldier);
         Assert.NotEqual(NetworkFPSPlayerScript.Weapon.Pistol, soldier.GetCurrentWeaponEnum());
         Assert.True(gun.IsPremium());
         Assert.Equal(gun.totalAmmoPremium, soldier.GetAmmoCount());
@@ -200,7 +206,7 @@ public class SoldierTests : IDisposable
         soldier.GetComponent<DamageReceiver>().SetHealth(0, new DamageReceiverComponent.DamageInfo());
         Host.Run(soldier.GetComponent<Network_RespawnableObject>().respawnDelay + 0.1f);
         Assert.Equal(NetworkFPSPlayerScript.Weapon.Pistol, soldier.GetCurrentWeaponEnum());
-        Assert.Equal(1f, soldier.GetComponentsInChildren<Network_Weapon>().Single(w => w.gameObject.activeInHierarchy).GetDamageMultiplier());
+        Assert.Equal(1f, Weapon(soldier).GetDamageMultiplier());
         before = soldier.transform.position;
         Hold("Vertical", 1f, 0.5f);
         Assert.Equal(3f, Vector3.Distance(before, soldier.transform.position), 1);
@@ -211,7 +217,7 @@ public class SoldierTests : IDisposable
     {
         Play.StartGame(Team.Red, GameMode.FPS, 29106);
         NetworkFPSPlayerScript soldier = Soldier();
-        Network_Weapon pistol = soldier.GetComponentsInChildren<Network_Weapon>().Single(w => w.gameObject.activeInHierarchy);
+        Network_Weapon pistol = Weapon(soldier);
         UseItem(1001, false);
         UseItem(1002, false);
         Host.Log.Clear();
