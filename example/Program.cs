@@ -105,16 +105,14 @@ public static class Program
                 }
                 PacedFrame();
                 break;
-            case "key":
-                // Key names may hold a space ("mouse 0", "left shift"): a last word that is a number
-                // is the time to hold the key.
+            case "key" when words.Length > 1:
+                // Key names may hold a space ("mouse 0", "keypad 1", "left shift"): a number after the
+                // name is the time to hold the key.
                 float held;
-                string key = rest;
-                if (words.Length > 2 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out held))
-                    key = rest.Substring(0, rest.LastIndexOf(' '));
-                else
-                    held = 0f;
-                Host.PressKey(key, held);
+                int nameWords = words[1] == "mouse" || words[1] == "keypad"
+                    || (words.Length > 2 && !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out held)) ? 2 : 1;
+                held = Seconds(words, 1 + nameWords);
+                Host.PressKey(string.Join(" ", words, 1, Math.Min(nameWords, words.Length - 1)), held);
                 RunFor(held);
                 break;
             case "axis":

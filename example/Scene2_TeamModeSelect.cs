@@ -45,5 +45,13 @@ public static class Scene2_TeamModeSelect
         gui.redTeamBoxLocation = new Vector2(0, 0);
         gui.undecidedTeamBoxLocation = new Vector2(400, 0);
         gui.blueTeamBoxLocation = new Vector2(800, 0);
+        // The server's buttons clear of the icons, each slide's arrows under it.
+        gui.serverTeamsReadyButtonPosition = new Vector2(0, 200);
+        gui.serverStartGameButtonPosition = new Vector2(0, 200);
+        gui.instructionScrollButtonSize = new Vector2(60, 60);
+        gui.instructionScrollButtonLeftPos = new Vector2(600, 730);
+        gui.instructionScrollButtonRightPos = new Vector2(859, 730);
+        gui.teamSelectScreenInstructionScrollButtonLeftPos = new Vector2(600, 660);
+        gui.teamSelectScreenInstructionScrollButtonRightPos = new Vector2(1176, 660);
     }
 }

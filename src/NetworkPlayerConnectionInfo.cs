@@ -223,6 +223,7 @@ public class NetworkPlayerConnectionInfo : MonoBehaviour {
 	void OnDisconnectedFromServer()
 	{
 		Screen.lockCursor = false;
+		Destroy(gameObject);
 		Application.LoadLevel("Scene1_ConnectMenu");
 	}
 

@@ -75,6 +75,16 @@ public class LobbyTests : IDisposable
     }
 
     [Fact]
+    public void L1_LosingTheServerReturnsToTheMenuWithoutTheLobby()
+    {
+        Play.Lobby(27010);
+        Network.Disconnect();
+        Host.Run(0.1f);
+        Assert.Equal("Scene1_ConnectMenu", Host.Scene);
+        Assert.Equal(0, Count("persistedGameInfo"));
+    }
+
+    [Fact]
     public void L2_RedTeamIconPutsThePlayerInTheRedBox()
     {
         NetworkPlayerConnectionInfo info = Play.Lobby(27002);

@@ -75,7 +75,7 @@ namespace UnityEngine
         {
             foreach (Control c in Controls)
             {
-                if (c.Clickable && c.Enabled && c.Text == text)
+                if (c.Clickable && c.Enabled && c.Text != null && c.Text.Trim() == text.Trim())
                 {
                     Queue(c);
                     return true;
