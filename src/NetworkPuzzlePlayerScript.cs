@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 using System;
 
@@ -925,17 +926,18 @@ public class NetworkPuzzlePlayerScript : NetworkPlayerScript
         currentNodeScript.ActivateShield();
 		currentNodeScript.IncreaseShieldCount();
 
-        Invoke("RestartTimeHelper", duration);
+        StartCoroutine(RestartTimeHelper(currentNodeScript, duration));
     }
 
-    private void RestartTimeHelper()
+    private IEnumerator RestartTimeHelper(NetworkHackerNodeScript node, float duration)
     {
+        yield return new WaitForSeconds(duration);
         timeStopped = false;
 		
-        currentNodeScript.DecreaseShieldCount();
-		if (currentNodeScript.GetShieldCount() == 0)
+        node.DecreaseShieldCount();
+		if (node.GetShieldCount() == 0)
 		{
-		    currentNodeScript.DeactivateShield();
+		    node.DeactivateShield();
 		}
     }
 

@@ -324,6 +324,12 @@ public class HackerTests : IDisposable
         Assert.Contains(node.GetComponentsInChildren<Renderer>(), r => r.name.StartsWith("Shield") && r.enabled);
         Host.Run(5.1f);
         Assert.False(me.GetIsTimeStopped());
+        // Logging out while time stands still takes the shield off the node it was put on.
+        UseItem(3002, false);
+        ClickAt(MainButton().Rect);
+        Host.Run(5.1f);
+        Assert.Equal(0, node.GetShieldCount());
+        LogIn(HackerWorld.MiddleId);
 
         // The premium turret item unlocks the node's locked turret, then upgrades it.
         Network_SentryGunAI turret = node.turretParentGameObject.GetComponentInChildren<Network_SentryGunAI>();
