@@ -151,7 +151,8 @@ public static class GameLevel
         manager.itemIconSize = new Vector2(80f, 80f);
         manager.itemIconSpacing = new Vector2(98f, 0f);
         manager.itemUseFailSound = Art.Clip("ItemUseFail");
-        scripts.AddComponent<Network_DEBUGItemFunctions>();
+        // The debug item panel is an inspector switch: on when the example is started with DEBUG_ITEMS set.
+        scripts.AddComponent<Network_DEBUGItemFunctions>().showDEBUGUI = System.Environment.GetEnvironmentVariable("DEBUG_ITEMS") != null;
 
         GameObject list = Scenes.Child(scripts, "ItemList");
         scripts.GetComponent<StaticItemList>().itemListParent = list.transform;
