@@ -108,16 +108,15 @@ public static class Program
             case "key" when words.Length > 1:
                 // Key names may hold a space ("mouse 0", "keypad 1", "left shift"): a number after the
                 // name is the time to hold the key.
-                float held;
                 int nameWords = words[1] == "mouse" || words[1] == "keypad"
-                    || (words.Length > 2 && !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out held)) ? 2 : 1;
-                held = Seconds(words, 1 + nameWords);
+                    || (words.Length > 2 && !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out _)) ? 2 : 1;
+                float held = Seconds(words, 1 + nameWords);
                 Host.PressKey(string.Join(" ", words, 1, Math.Min(nameWords, words.Length - 1)), held);
                 RunFor(held);
                 break;
             case "axis":
                 // axis NAME VALUE [SECONDS]; the name may hold a space ("Mouse X").
-                int valueAt = words.Length > 3 && float.TryParse(words[words.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out held) ? words.Length - 2 : words.Length - 1;
+                int valueAt = words.Length > 3 && float.TryParse(words[words.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out _) ? words.Length - 2 : words.Length - 1;
                 float value = float.Parse(words[valueAt], CultureInfo.InvariantCulture);
                 float during = Seconds(words, valueAt + 1);
                 Host.SetAxis(string.Join(" ", words, 1, valueAt - 1), value, during);

@@ -60,14 +60,8 @@ public class Soldier_GUIScript : MonoBehaviour {
 			GUI.Label(new Rect(ammoX, ammoY, labelWidth, labelHeight), ammo < 0 ? string.Empty : ammo.ToString(), "SoldierAmmo" + guiStyleSuffix);
 			GUI.Label(new Rect(weaponX, weaponY, labelWidth, labelHeight), playerscript.GetCurrentWeaponEnum().ToString(), "SoldierWeapon" + guiStyleSuffix);
 			
-			if (playerscript.HasCharge())
-			{
-				GUI.Label(new Rect(chargeX, chargeY, labelWidth, labelHeight), string.Empty, "SoldierChargeOn" + guiStyleSuffix);
-			}
-			else
-			{
-				GUI.Label(new Rect(chargeX, chargeY, labelWidth, labelHeight), string.Empty, "SoldierChargeOff" + guiStyleSuffix);
-			}
+			string chargeStyle = playerscript.HasCharge() ? "SoldierChargeOn" : "SoldierChargeOff";
+			GUI.Label(new Rect(chargeX, chargeY, labelWidth, labelHeight), string.Empty, chargeStyle + guiStyleSuffix);
 			
 			if (_miniMap)
 			{
