@@ -67,12 +67,12 @@ namespace UnityEngine
             }
             Session s = new Session();
             s.limit = connections;
-            s.listener = new TcpListener(IPAddress.Any, listenPort);
             try
             {
+                s.listener = new TcpListener(IPAddress.Any, listenPort);
                 s.listener.Start();
             }
-            catch (SocketException)
+            catch (Exception e) when (e is SocketException || e is ArgumentOutOfRangeException)
             {
                 Debug.LogError("Failed to initialize network interface. Is the listen port already in use?");
                 return NetworkConnectionError.CreateSocketOrThreadFailure;
