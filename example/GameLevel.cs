@@ -95,6 +95,9 @@ public static class GameLevel
         root.transform.position = position;
         Generator generator = root.AddComponent<Generator>();
         generator.team = team;
+        MiniMapElement element = root.AddComponent<MiniMapElement>();
+        element.miniMapDisplayType = MiniMap2D.MiniMapDisplayType.Base;
+        element.team = team;
 
         GameObject charges = Scenes.Child(root, "FPSCharges");
         Trigger(charges, new Vector3(8f, 8f, 8f));

@@ -260,11 +260,11 @@ public class SoldierTests : IDisposable
     {
         Play.StartGame(Team.Red, GameMode.FPS, 29108);
         NetworkFPSPlayerScript soldier = Soldier();
-        Assert.True(Play.Shows("100") && Play.Shows("Pistol") && Play.Shows("SoldierChargeOff_Red") && Play.Shows("SoldierRadar"), GUIRecorder.Describe());
+        Assert.True(Play.Shows("100") && Play.Shows("Pistol") && Play.Shows("SoldierChargeOff_Red") && Play.Shows("SoldierRadar") && !Play.Shows("MiniMapBlue"), GUIRecorder.Describe());
         Hold("Horizontal", 1f, 1.4f);
         Assert.True(soldier.HasCharge());
         Host.Frame();
-        Assert.True(Play.Shows("SoldierChargeOn_Red"), GUIRecorder.Describe());
+        Assert.True(Play.Shows("SoldierChargeOn_Red") && Play.Shows("MiniMapBlue"), GUIRecorder.Describe());
         // The own generator takes no charge.
         soldier.transform.position = new Vector3(-60f, 1f, 0f);
         Host.Frame();
