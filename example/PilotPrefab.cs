@@ -52,13 +52,15 @@ public static class PilotPrefab
         camera.transform.localRotation = Quaternion.Euler(10f, 0f, 0f);
         racer.cameraLocation = camera.transform;
         Scenes.Child(car, "Weapons", new Vector3(0f, 1f, 2.5f));
-        // Hits (shots, missiles, rams) reach the DamageReceiver only through a collider on its own
-        // object: this box, a little larger than the named ones the track scripts look for. Those
-        // are triggers, so that a ram is one collision of this box, not one per collider.
+        // Hits (shots, blasts) reach the DamageReceiver only through a collider on its own object:
+        // this box, a little larger than the named ones the track scripts look for. It is a trigger,
+        // and Collider_Top, which the car's own missiles ignore, is what other missiles and rams
+        // strike; Collider_Bottom is a trigger, so that a ram is one collision, not one per collider.
         BoxCollider hull = car.AddComponent<BoxCollider>();
         hull.center = new Vector3(0f, 0.8f, 0f);
         hull.size = new Vector3(2.2f, 1.6f, 4.4f);
-        Box(car, "Collider_Top", new Vector3(0f, 1f, 0f), new Vector3(2f, 1f, 4f)).isTrigger = true;
+        hull.isTrigger = true;
+        Box(car, "Collider_Top", new Vector3(0f, 1f, 0f), new Vector3(2f, 1f, 4f));
         Box(car, "Collider_Bottom", new Vector3(0f, 0.25f, 0f), new Vector3(2f, 0.5f, 4f)).isTrigger = true;
         // A friendly soldier entering this trigger boards the car (FPS_PickMeUpScript); shots pass it.
         BoxCollider seat = Box(car, "PickUp_Collider", new Vector3(0f, 1f, 0f), new Vector3(3f, 2f, 5f));

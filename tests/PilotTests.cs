@@ -204,6 +204,16 @@ public class PilotTests : IDisposable
         Assert.False(health.IsInvincible());
         Assert.False(car.shield.renderer.enabled);
 
+        // Driving away at top speed, the car fires through itself at the target behind it.
+        car.transform.position = target.transform.position - new Vector3(0f, 0f, 30f);
+        car.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+        car.rigidbody.velocity = car.transform.forward * car.GetMaxSpeed();
+        items.AddItem(Team.Red, 29231, false, node);
+        Press("q");
+        Hold("w", 2f);
+        Assert.Equal(100f, health.GetHealth());
+        Assert.Equal(0f, target.GetHealth());
+
         items.AddItem(Team.Red, 31802, false, node);
         Hold("w", 3f);
         Press("space");
