@@ -3,7 +3,8 @@
  * engineForce, a/d (Horizontal) turn it at turnSpeed degrees a second (mirrored when reversing),
  * it keeps moving the way it faces, coasts to a stop by coastDeceleration without throttle, and
  * goes no faster than topSpeed (metres a second). UseBoostItem pushes it at full throttle with
- * force times the engine force and top speed for duration seconds. Disabled, it does nothing.
+ * force times the engine force and top speed for duration seconds. Disabled, or while the car is
+ * dead (no health) until it respawns, it does nothing.
  */
 using UnityEngine;
 
@@ -34,6 +35,9 @@ public class CSharpCarScript : MonoBehaviour {
 	
 	void FixedUpdate()
 	{
+		if (GetComponent<DamageReceiver>().GetHealth() <= 0)
+			return;
+		
 		float throttle = Input.GetAxis("Vertical");
 		float steer = Input.GetAxis("Horizontal");
 		float maxSpeed = topSpeed;

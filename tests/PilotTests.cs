@@ -254,6 +254,9 @@ public class PilotTests : IDisposable
         Assert.Equal(5, car.GetLevel());
 
         Press("k");
+        Vector3 wreck = car.transform.position;
+        Hold("w", 1f);
+        Assert.Equal(wreck, car.transform.position);
         Assert.Equal("0", Health);
         Assert.Equal(2, car.GetLevel());
         Assert.Equal(0, counter.GetNumCharges());
