@@ -392,7 +392,7 @@ public class Network_ItemManager : MonoBehaviour
 	
 	void OnGUI () 
 	{
-		if (isGUIOn)
+		if (isGUIOn && playerInstance != null)
 		{
 			GUI.matrix = Matrix4x4.TRS (new Vector3(0, 0, 0), Quaternion.identity, new Vector3(Screen.width / GUIGlobals.nativeHorizontalResolution, Screen.height / GUIGlobals.nativeVerticalResolution, 1)); 
 			GUI.depth = 1;
