@@ -48,7 +48,7 @@ public class NetworkStatTracker
 			finalStat = currentStat + stat;
 			break;
 		case OverwriteCondition.OverwriteIfHigher:
-			if(stat > currentStat)
+			if(stat > currentStat || !stats.ContainsKey(statName))
 			{
 				finalStat = stat;
 			}
@@ -58,7 +58,7 @@ public class NetworkStatTracker
 			}
 			break;
 		case OverwriteCondition.OverwriteIfLower:
-			if(stat < currentStat)
+			if(stat < currentStat || !stats.ContainsKey(statName))
 			{
 				finalStat = stat;
 			}
