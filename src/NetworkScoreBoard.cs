@@ -240,6 +240,7 @@ public class NetworkScoreBoard : MonoBehaviour {
 		
 		UpdateEnergyBars(false);
 		UpdateTeamPercentages();
+		UpdateAmbientColor();
 		networkView.RPC("RPCUpdatePointScore", RPCMode.Others, redTeamScore, blueTeamScore);
 		
 		if(playerInstance != null)
@@ -346,6 +347,7 @@ public class NetworkScoreBoard : MonoBehaviour {
 	{
 		redTeamScore = redTeamPts;
 		blueTeamScore = blueTeamPts;
+		UpdateTeamPercentages();
 		Team winningTeam = Team.None;
 		
 		if(redTeamScore <= 0)
