@@ -23,8 +23,8 @@ public class NetworkFlyUpText : MonoBehaviour
     public GUIStyle centerMessageBoardGUIStyle;
     
     /// <summary>
-    /// Fraction of the path added per second. At 0.3 a text takes about 1/0.3 ≈ 3.3 seconds when
-    /// OnGUI runs once a frame, and less when Unity sends several GUI events in a frame.
+    /// Fraction of the path added per second. At 0.3 a text takes about 1/0.3 ≈ 3.3 seconds; it
+    /// advances on the repaint event only, however many GUI events a frame brings.
     /// </summary>
     public float flyUpTextSpeed = 0.3f;
     public float messageBarTextDuration = 4f;
@@ -162,8 +162,8 @@ public class NetworkFlyUpText : MonoBehaviour
             GUI.depth = 0;
     
             bool shouldICheckInvisible = false;
-            // Each visible entry is drawn at its current lerp position, and then its t advances by
-            // this call's deltaTime.
+            // Each visible entry is drawn at its current lerp position, and then, on the frame's
+            // repaint event, its t advances by the frame's deltaTime.
             for (int j = 0; j < flyUpTexts.Count; j++)
             {
                 FlyUpText aFlyUpText = flyUpTexts[j];
@@ -177,7 +177,8 @@ public class NetworkFlyUpText : MonoBehaviour
                     flyUpTextStyle.normal.textColor = aFlyUpText.textColor;
 
                     GUI.Label(new Rect(newPos.x, newPos.y, aFlyUpText.textLength, flyupCharacterSize.y), aFlyUpText.text, flyUpTextStyle);
-                    aFlyUpText.t += Time.deltaTime*flyUpTextSpeed;
+                    if (Event.current.type == EventType.Repaint)
+                        aFlyUpText.t += Time.deltaTime*flyUpTextSpeed;
 
                     // Reaching 1 marks the entry hidden rather than removing it inside the loop,
                     // which keeps the loop's indices valid.
@@ -239,12 +240,12 @@ public class NetworkFlyUpText : MonoBehaviour
     }
     
     /// <summary>
-    /// Always uses the default start and end locations with All mode, so the text shows here and is
-    /// sent to every other peer.
+    /// Always uses the default start and end locations: Self mode when localOnly, so the text shows
+    /// only here, else All mode, so it shows here and is sent to every other peer.
     /// </summary>
     public void RequestFlyUpText(string text, Color textColor, bool localOnly)
     {
-        RequestFlyUpText(text, textColor, flyUpTextStartLocation, flyUpTextEndLocation, FlyUpTextMode.All);
+        RequestFlyUpText(text, textColor, flyUpTextStartLocation, flyUpTextEndLocation, localOnly ? FlyUpTextMode.Self : FlyUpTextMode.All);
     }
     
     /// <summary>
