@@ -267,7 +267,7 @@ public class FPSChat : MonoBehaviour {
         ChatEntryMode mode = (ChatEntryMode)Enum.ToObject(typeof(ChatEntryMode),modeInt);
         FPSChatEntry entry = new FPSChatEntry(name, msg, mode);
         chatEntries.Add(entry);
-        if (chatEntries.Count >= maxChatHistory) {
+        if (chatEntries.Count > maxChatHistory) {
             chatEntries.RemoveAt(0);
         }
         // Should auto move to bottom of chat window?
