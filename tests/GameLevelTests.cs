@@ -83,6 +83,17 @@ public class GameLevelTests : IDisposable
         Assert.Equal(0.8f, GameObject.Find("BlueGenerator").GetComponentInChildren<Light>().intensity, 3);
     }
 
+    // Another peer's score message moves the team shares that the generator lights follow.
+    [Fact]
+    public void G2_AScoreMessageFromAnotherPeerMovesTheTeamShares()
+    {
+        Play.StartGame(Team.Red, GameMode.Racer, 29013);
+        Score().networkView.RPC("RPCUpdatePointScore", RPCMode.All, 600, 400);
+        Host.Frame();
+        Assert.Equal(1.2f, Score().GetTeamPercentage(Team.Red), 3);
+        Assert.Equal(0.8f, GameObject.Find("BlueGenerator").GetComponentInChildren<Light>().intensity, 3);
+    }
+
     [Fact]
     public void G3_TeamAtZeroLosesTheBoardShowsStatsAndWinnerThenTheLobby()
     {
@@ -209,6 +220,25 @@ public class GameLevelTests : IDisposable
             stats.TrackStat("Last", v, NetworkStatTracker.OverwriteCondition.AlwaysOverwrite);
         }
         Assert.Equal("Add:15;High:7;Low:-7;Last:7;", stats.DEBUG_GetStats());
+    }
+
+    // A stat not yet stored takes the first value whatever the condition.
+    [Fact]
+    public void StatTrackerStoresTheFirstValueOfAStat()
+    {
+        NetworkStatTracker stats = new NetworkStatTracker();
+        stats.TrackStat("Low", 5, NetworkStatTracker.OverwriteCondition.OverwriteIfLower);
+        stats.TrackStat("High", -5, NetworkStatTracker.OverwriteCondition.OverwriteIfHigher);
+        Assert.Equal("Low:5;High:-5;", stats.DEBUG_GetStats());
+    }
+
+    // Without a network there is no player node: the item bar draws nothing and throws nothing.
+    [Fact]
+    public void ItemBarInALevelWithoutANetworkThrowsNothing()
+    {
+        Play.Load("Level-Gauntlet");
+        Host.Frame();
+        Assert.DoesNotContain(Host.Log, l => l.Contains("Network_ItemManager"));
     }
 
     [Fact]
