@@ -577,7 +577,7 @@ public class NetworkHackerNodeScript : MonoBehaviour {
 		if (isShielded)
 			return;
 
-		if(loggedInHackers.Count > 0 && currentTeam != Team.None && currentTeam != info.damageDealer.GetTeam())
+		if(loggedInHackers.Count > 0 && currentTeam != Team.None && (info.damageDealer == null || currentTeam != info.damageDealer.GetTeam()))
 		{
 			print("hacker node got damaged "+info.damage);
 			// Emit explosion particle
@@ -596,7 +596,7 @@ public class NetworkHackerNodeScript : MonoBehaviour {
 			foreach(NetworkPuzzlePlayerScript player in new List<NetworkPuzzlePlayerScript>(loggedInHackers))
 			{
 				// Send the damage info to each player in the node.
-				if (player.OnBeingShot(info.damage, info.damageDealer.networkPlayer) )
+				if (player.OnBeingShot(info.damage, info.damageDealer != null ? info.damageDealer.networkPlayer : Network.player) )
 				{
 					print("Y");
 				}

@@ -238,6 +238,19 @@ public class HackerTests : IDisposable
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("ERROR"));
     }
 
+    // A shot whose dealer is not known hits the node's hackers as well.
+    [Fact]
+    public void H4_AShotWithoutADealerLocksTheHackerIn()
+    {
+        NetworkPuzzlePlayerScript me = Hacker(Team.Red, 29321);
+        LogIn(HackerWorld.MiddleId);
+        float progress = me.GetProgress();
+        Node(HackerWorld.MiddleId).ReceiveDamage(new DamageReceiverComponent.DamageInfo(10, null));
+        Host.Frame();
+        Assert.Equal(HackerStateEnum.LockedIn, me.GetState());
+        Assert.True(me.GetProgress() < progress);
+    }
+
     // A remote hacker of the other team, as the server keeps one.
     static NetworkPuzzlePlayerScript Enemy(string name)
     {
