@@ -178,11 +178,12 @@ public class NetworkPuzzlePlayerScript : NetworkPlayerScript
     public void PopulateHackerNodes()
     {
         hackerNodes = GameObject.FindGameObjectsWithTag("HackerNode");
+        Dictionary<int, int> lockoutTimes = nodeLockoutTimes;
         nodeLockoutTimes = new Dictionary<int, int>();
         foreach (GameObject node in hackerNodes)
         {
             int id = node.GetComponent<NetworkHackerNodeScript>().NodeId;
-            nodeLockoutTimes.Add(id, 0);
+            nodeLockoutTimes.Add(id, lockoutTimes.ContainsKey(id) ? lockoutTimes[id] : 0);
         }
     }
 

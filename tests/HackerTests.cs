@@ -151,6 +151,20 @@ public class HackerTests : IDisposable
         Assert.Equal("Button", Legend(HackerWorld.RedBaseId).Kind);
     }
 
+    // Logging into another node keeps the lockout of the node just left.
+    [Fact]
+    public void H1_ALoginElsewhereKeepsTheLockout()
+    {
+        NetworkPuzzlePlayerScript me = Hacker(Team.Red, 29322);
+        LogIn(HackerWorld.RedBaseId);
+        ClickAt(MainButton().Rect);
+        LogIn(HackerWorld.MiddleId);
+        ClickAt(MainButton().Rect);
+        Assert.Equal("Box", Legend(HackerWorld.RedBaseId).Kind);
+        Host.Run(me.LogoutLength + 1f);
+        Assert.Equal("Button", Legend(HackerWorld.RedBaseId).Kind);
+    }
+
     [Fact]
     public void H2_ANeighbourSwapThatMakesARunRemovesIt_OtherwiseNothingChanges()
     {
