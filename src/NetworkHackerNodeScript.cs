@@ -392,6 +392,7 @@ public class NetworkHackerNodeScript : MonoBehaviour {
             else
             {
                 loggedInHackers.Add(_playerScript);
+                return;
             }
 			int maxRedLevel = 1;
 			int maxBlueLevel = 1;

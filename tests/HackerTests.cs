@@ -303,6 +303,22 @@ public class HackerTests : IDisposable
         Assert.Equal(Team.Red, node.GetCurrentTeam());
     }
 
+    // A second challenger joins the running fight (his own map does not know of it): the scores stay.
+    [Fact]
+    public void H5_AChallengerJoiningTheFightKeepsTheScores()
+    {
+        NetworkPuzzlePlayerScript me = Hacker(Team.Red, 29323);
+        LogIn(HackerWorld.MiddleId);
+        NetworkHackerNodeScript node = Node(HackerWorld.MiddleId);
+        Enemy("Bob").OnNodeLegendClicked(node.gameObject);
+        Host.Run(3.2f);
+        me.OnJewelDestroyed(3, JewelType.Red);
+        NetworkPuzzlePlayerScript carl = Enemy("Carl");
+        carl.SetCurrentNode(node.gameObject);
+        carl.Login();
+        Assert.Equal(3, node.GetRedHackerFightScore());
+    }
+
     [Fact]
     public void H6_TheFirstHackerCapturesTheNodeAndItsTurrets_TheLastToLeaveFreesIt()
     {
