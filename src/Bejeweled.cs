@@ -139,7 +139,8 @@ public class Bejeweled : GuiManager {
 	    GUI.depth = 1 + playerScript.baseDepth;
 		
 		HackerStateEnum hackerState = playerScript.GetState();
-		UpdateBlink();
+		if (Event.current.type == EventType.Repaint)
+			UpdateBlink();
 		
 		for(int iii = 0; iii <= jewelBoard.GetColCount(); iii++)
 		{

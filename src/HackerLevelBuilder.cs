@@ -173,7 +173,7 @@ public class HackerGui : GuiManager
 		}
 		GUI.Label(new Rect (1, 1, 1280, 1024), baseImage);
 		
-		if(healthTimer > 0)
+		if(healthTimer > 0 && Event.current.type == EventType.Repaint)
 			healthTimer += Time.deltaTime;
 		
 		GUI.depth = 3 + playerScript.baseDepth;
@@ -267,7 +267,8 @@ public class HackerGui : GuiManager
 		
 		if(currState == HackerStateEnum.LockedIn || testBlink)
 		{
-			_lockBlinkTimer += Time.deltaTime;
+			if(Event.current.type == EventType.Repaint)
+				_lockBlinkTimer += Time.deltaTime;
 			if(_lockBlinkTimer >= _lockBlinkPeriod)
 			{
 				ToggleBlink();
