@@ -417,7 +417,7 @@ public class Bejeweled : GuiManager {
 
     public void SetAKey()
     {
-        jewelBoard.SetKey(UnityEngine.Random.Range(0, boardSize - 1), UnityEngine.Random.Range(0, boardSize - 1));
+        jewelBoard.SetKey(UnityEngine.Random.Range(0, boardSize), UnityEngine.Random.Range(0, boardSize));
     }
 
     public void RemoveKey()
