@@ -397,9 +397,9 @@ public class MinimapGui : GuiManager
 				if(thisTurret.IsActive())
 				{
 					GUIUtility.RotateAroundPivot(rotation,pivotPoint);
-					GUI.Label(new Rect(X2-16,Z2-16,64,64),hackerTurretCurrentIcon);
+					GUI.Label(new Rect(X2-32,Z2-32,64,64),hackerTurretCurrentIcon);
 					GUIUtility.RotateAroundPivot(-rotation,pivotPoint);
-					GUI.Label(new Rect(X2-120,Z2-120,256,256),HackerTurretRangeIcon);	
+					GUI.Label(new Rect(X2-128,Z2-128,256,256),HackerTurretRangeIcon);	
 				}
 			}	
 		}
