@@ -154,9 +154,12 @@ public abstract class GuiObject
 			if (isMouseOver)
 			{
 				isMouseOver = false;
-				isMouseDown = false;
 				OnMouseLeave();
-				OnMouseUp();
+				if (isMouseDown)
+				{
+					isMouseDown = false;
+					OnMouseUp();
+				}
 			}
 		}
 
