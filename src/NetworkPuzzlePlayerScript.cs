@@ -294,9 +294,9 @@ public class NetworkPuzzlePlayerScript : NetworkPlayerScript
 	{
         foreach (GameObject p in GameObject.FindGameObjectsWithTag("GameModePlayer"))
 		{
-			if (p.GetComponent<NetworkPlayerScript>().GetTeam() == GetTeam() && p != this)
+			if (p.GetComponent<NetworkPlayerScript>().GetTeam() == GetTeam() && p != gameObject)
 			{
-				p.SendMessage("ApplyHealing", 15, SendMessageOptions.DontRequireReceiver); //heals all teammates in the map
+				p.SendMessage("ApplyHealing", heal, SendMessageOptions.DontRequireReceiver); //heals all teammates in the map
 			}
 		}
 
