@@ -468,6 +468,8 @@ public class NetworkHackerNodeScript : MonoBehaviour {
 						print("ERROR: Logic error");
 					}
 				}
+				if (shieldCount == 0)
+					RPCDeactivateShield();
 			}
 		}
 
