@@ -162,7 +162,7 @@ public class MiniMap2D : MonoBehaviour
                 /*
                  * Draw any waypoint flags placed
                  */
-                if (element.justAFlag)
+                if (element != null && element.justAFlag)
                 {
                     Vector3 pos = element.GetPosition();
                     Vector3 relToCorner = pos - topLeftCornerInWorld.position;

@@ -304,4 +304,18 @@ public class PilotTests : IDisposable
         Host.Run(1.1f);
         Assert.False(Play.Shows("LargeDamageOverlayStyle"));
     }
+
+    [Fact]
+    public void P6_TheMinimapDropsAFlagThatIsDestroyed()
+    {
+        Car(29221);
+        GameObject flag = new GameObject("Flag");
+        flag.AddComponent<MiniMapElement>().justAFlag = true;
+        Host.Frame();
+        Assert.True(Play.Shows("MiniMapFlag"), GUIRecorder.Describe());
+
+        UnityEngine.Object.DestroyImmediate(flag);
+        Host.Frame();
+        Assert.False(Play.Shows("MiniMapFlag"), GUIRecorder.Describe());
+    }
 }
