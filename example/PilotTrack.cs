@@ -51,15 +51,16 @@ public static class PilotTrack
         aim.ignoreTeamConsideration = true;
     }
 
-    // A gate across the course, a cube (the same whichever way it turns; wider at the corners),
-    // turned so that its up axis points the way the cars drive (Racer_Checkpoint hands that axis to
-    // the wrong-way check).
+    // A gate across the course, an upright cube (the same whichever way it turns; wider at the
+    // corners), with a child named normal turned so that its up axis points the way the cars drive
+    // (Racer_Checkpoint hands that axis to the wrong-way check).
     static void Checkpoint(GameObject track, int number, Vector3 position, float heading, float size, bool red, bool blue, bool reset)
     {
         GameObject gate = new GameObject("Checkpoint" + number);
         gate.transform.parent = track.transform;
         gate.transform.position = position;
-        gate.transform.rotation = Quaternion.Euler(90f, heading, 0f);
+        gate.transform.rotation = Quaternion.Euler(0f, heading, 0f);
+        Scenes.Child(gate, "normal").transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
         Trigger(gate, new Vector3(size, size, size));
         Racer_Checkpoint checkpoint = gate.AddComponent<Racer_Checkpoint>();
         checkpoint.CheckpointType = number;

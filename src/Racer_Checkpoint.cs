@@ -1,8 +1,8 @@
 /*
  * Feeds a racer's lap counter when the car's collider named Collider_Top passes through this
  * trigger. The checkpoint counts as a start line only for the team whose flag is set. It passes on
- * its number and reset flag, then hands over its up axis, flattened onto the ground plane, as the
- * direction for the lap counter's wrong-way check.
+ * its number and reset flag, then hands over the up axis of its child named normal, flattened onto
+ * the ground plane, as the direction for the lap counter's wrong-way check.
  */
 using UnityEngine;
 
@@ -42,10 +42,8 @@ public class Racer_Checkpoint : MonoBehaviour
                     racerLapCounter.CheckpointCounter(CheckpointType, isStartLine, resetToOne);
 
 					Transform myTransform = transform.Find("normal");
-					// Zeroing y before normalising keeps only the horizontal heading; a checkpoint
-					// whose up axis is vertical yields a zero vector, which keeps the wrong-way
-					// dot product at zero.
-					Vector3 upVec = gameObject.transform.up;
+					// Zeroing y before normalising keeps only the horizontal heading.
+					Vector3 upVec = myTransform.up;
 					upVec.y = 0f;
 					upVec = upVec.normalized;
 					racerLapCounter.SetCurrCPDirection(upVec);
