@@ -23,7 +23,6 @@ public class RacerAnimationControllerScript : MonoBehaviour {
 	}
 	
 	public void PlayCarGun(bool playForwards) {
-		animation.Rewind("carGun");
 		animation["carGun"].weight = 1.0f;
 		animation["carGun"].wrapMode = WrapMode.Once;
 		animation["carGun"].layer = 1;
@@ -44,7 +43,6 @@ public class RacerAnimationControllerScript : MonoBehaviour {
 	}
 	
 	public void PlayCarGunCover(bool playForwards) {
-		animation.Rewind("carGun");
 		animation["carGun"].weight = 1.0f;
 		animation["carGun"].wrapMode = WrapMode.Once;
 		animation["carGun"].layer = 1;

@@ -288,6 +288,17 @@ public class PilotTests : IDisposable
     }
 
     [Fact]
+    public void CarGun_PlayedBackwardsRetractsFromWhereItStands()
+    {
+        RacerAnimationControllerScript anim = Car(29220).GetComponentInChildren<RacerAnimationControllerScript>();
+        // Half out, the gun goes back from there, not from the clip's start (where it would end at once).
+        anim.animation["carGun"].time = 0.5f;
+        anim.PlayCarGun(false);
+        Assert.Equal(0.5f, anim.animation["carGun"].time);
+        Assert.Equal(-2f, anim.animation["carGun"].speed);
+    }
+
+    [Fact]
     public void P6_HudShowsLevelChargesHealthSpeedMinimap_AndADamageOverlay()
     {
         NetworkRacerPlayerScript car = Car(29218);
