@@ -8,7 +8,7 @@ public class AerodynamicResistance : MonoBehaviour {
 	
 	public Vector3 coefficients = new Vector3 (3f, 4f, 0.5f);
 	
-	void Update() {
+	void FixedUpdate() {
 		Vector3 velocity = transform.InverseTransformDirection(rigidbody.velocity);
 		Vector3 wind = new Vector3(Mathf.Abs(velocity.x), Mathf.Abs(velocity.y), Mathf.Abs(velocity.z));
 		Vector3 dragForce = Vector3.Scale(Vector3.Scale(velocity, wind), -2f * coefficients);
