@@ -76,7 +76,7 @@ public class RacerItemBox : MonoBehaviour {
 			isUsed = true;
 			Invoke("RespawnWithDelay", itemRespawnDelay);
 			
-			AudioSource.PlayClipAtPoint(onCollectSound, transform.position);						
+			AudioSource.PlayClipAtPoint(onCollectSound, myPos);						
 		}		
 	}		
 	

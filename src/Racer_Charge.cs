@@ -31,7 +31,7 @@ public class Racer_Charge : MonoBehaviour {
 			
 			//play a sound if it is the local player
 			if(racerPlayerScript.localPlayer){
-			AudioSource.PlayClipAtPoint(onCollectSound, transform.position);
+			AudioSource.PlayClipAtPoint(onCollectSound, myPos);
 			}
 		}
 	}
