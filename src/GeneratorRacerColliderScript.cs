@@ -94,8 +94,9 @@ public class GeneratorRacerColliderScript : MonoBehaviour {
 							// RPC to all clients to spawn in lightning. This is necessary because
 							// the networkViews on the soldiers don't belong to others, so the client that
 							// owns this generator doesn't know to spawn in the lightning for the soldiers
-							GetComponent<NetworkView>().RPC("RPC_CreateSoldierLightning", RPCMode.All, isRed, 
-							                                (racerTransform.position + (Vector3.up * 3.0f)));
+							if(script.localPlayer)
+								GetComponent<NetworkView>().RPC("RPC_CreateSoldierLightning", RPCMode.All, isRed, 
+								                                (racerTransform.position + (Vector3.up * 3.0f)));
 						}
 					}
 				}
