@@ -72,7 +72,7 @@ public class MiniMap2D : MonoBehaviour
 
     void Awake()
     {
-        radarCenter = new Vector2(miniMapPosition.x + miniMapSize.y / 2, miniMapPosition.y + miniMapSize.y / 2);
+        radarCenter = new Vector2(miniMapPosition.x + miniMapSize.x / 2, miniMapPosition.y + miniMapSize.y / 2);
         radarPixelSize = miniMapSize.y / 2 / soldierRadarReach;
 
         if (Network.isServer || Network.isClient)
