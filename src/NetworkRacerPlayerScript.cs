@@ -248,7 +248,7 @@ public class NetworkRacerPlayerScript : NetworkPlayerScript, ICanBeTurretTargete
 	}
 	
 	public override void OnDeath(DamageReceiverComponent.DamageInfo damageInfo) {
-		ApplyShield(5f);
+		ApplyShield(respawnShieldDuration);
 
 		if(localPlayer){
 			carScript.ClearBoosts();
