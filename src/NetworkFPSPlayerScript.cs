@@ -180,6 +180,7 @@ public class NetworkFPSPlayerScript : NetworkPlayerScript, ICanBeTurretTargeted
 			currentNetworkWeapon.SetDamageMultiplier(damageMultiplier);
 		}
 		
+		CancelInvoke("ResetDamageBoost");
 		Invoke ("ResetDamageBoost", duration);
 	}
 	

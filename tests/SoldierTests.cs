@@ -230,6 +230,20 @@ public class SoldierTests : IDisposable
     }
 
     [Fact]
+    public void ASecondDamageBoostRunsItsFullTime()
+    {
+        Play.StartGame(Team.Red, GameMode.FPS, 29113);
+        Network_Weapon pistol = Weapon(Soldier());
+        UseItem(1001, false);
+        Host.Run(10f);
+        UseItem(1001, false);
+        Host.Log.Clear();
+        Host.Run(10f);
+        Assert.Equal(pistol.damage * 2f, pistol.GetDamagePerShot());
+        Assert.DoesNotContain("sound: EndDamageBoost", Host.Log);
+    }
+
+    [Fact]
     public void S4_LevelRisesWithKillsFallsOnRespawnWithin1To10OnPlateAndHUD()
     {
         Play.StartGame(Team.Red, GameMode.FPS, 29107);
