@@ -103,7 +103,7 @@ public class FPSItemBox : MonoBehaviour {
             isUsed = true;
             Invoke("RespawnWithDelay", itemRespawnDelay);
 			
-			AudioSource.PlayClipAtPoint(onCollectSound, transform.position);						
+			AudioSource.PlayClipAtPoint(onCollectSound, myPos);						
 		}		
 	}		
 	
