@@ -97,8 +97,7 @@ public class GeneratorFPSChargesScript : MonoBehaviour {
 			chargeLightning= (GameObject)Instantiate(LightningBluePrefab, fpsBackpackPos, Quaternion.identity);
 		}
 		
-		Transform t = transform;
-		t.transform.position = targetPos;
+		Transform t = myGeneratorScript.transform;
 		chargeLightning.GetComponent<LightningBolt>().target = t;
 		chargeLightning.GetComponent<LightningBolt>().moveTowardsTarget = true;
 		
