@@ -56,10 +56,12 @@ public class Network_AreaEffectDamageDealer : MonoBehaviour {
 			Vector3 explosionPos = contactPoint.point;
 			
 			Collider[] colliders = Physics.OverlapSphere (explosionPos, explosionRadius);
+			List<GameObject> damagedObjects = new List<GameObject>();
 			foreach (Collider hit in colliders) 
 			{
-				if (hit && hit.gameObject != this.gameObject) 
+				if (hit && hit.gameObject != this.gameObject && !damagedObjects.Contains(hit.gameObject)) 
 				{
+					damagedObjects.Add(hit.gameObject);
 					Vector3 closestPoint = hit.ClosestPointOnBounds(explosionPos);
 					distance = Vector3.Distance(closestPoint, explosionPos);
 					float damageWhenHitWithFallOff = (1.0f - Mathf.Clamp01(distance / explosionRadius)) * damageWhenHit * damageFallOffMultiplier;
