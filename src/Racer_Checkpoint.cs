@@ -41,9 +41,9 @@ public class Racer_Checkpoint : MonoBehaviour
 
                     racerLapCounter.CheckpointCounter(CheckpointType, isStartLine, resetToOne);
 
-					Transform myTransform = transform.Find("normal");
+					Transform normalTransform = transform.Find("normal");
 					// Zeroing y before normalising keeps only the horizontal heading.
-					Vector3 upVec = myTransform.up;
+					Vector3 upVec = normalTransform.up;
 					upVec.y = 0f;
 					upVec = upVec.normalized;
 					racerLapCounter.SetCurrCPDirection(upVec);
