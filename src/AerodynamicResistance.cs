@@ -10,8 +10,8 @@ public class AerodynamicResistance : MonoBehaviour {
 	
 	void FixedUpdate() {
 		Vector3 velocity = transform.InverseTransformDirection(rigidbody.velocity);
-		Vector3 wind = new Vector3(Mathf.Abs(velocity.x), Mathf.Abs(velocity.y), Mathf.Abs(velocity.z));
-		Vector3 dragForce = Vector3.Scale(Vector3.Scale(velocity, wind), -2f * coefficients);
+		Vector3 absVelocity = new Vector3(Mathf.Abs(velocity.x), Mathf.Abs(velocity.y), Mathf.Abs(velocity.z));
+		Vector3 dragForce = Vector3.Scale(Vector3.Scale(velocity, absVelocity), -2f * coefficients);
 		rigidbody.AddForce(transform.TransformDirection(dragForce));
 	}
 }
