@@ -303,18 +303,18 @@ public class NetworkFPSPlayerScript : NetworkPlayerScript, ICanBeTurretTargeted
 	
 	public void DestroyCollider()
 	{
-		CharacterController rri = gameObject.GetComponent<CharacterController>();
+		CharacterController controller = gameObject.GetComponent<CharacterController>();
 		
 		print ("destroying character controller for " + gameObject.name);
-		if(rri)
+		if(controller)
 		{
-			savedHeight = rri.height;
-			savedRadius = rri.radius;
-			savedSlopeLimit = rri.slopeLimit;
-			savedStepOffset = rri.stepOffset;
-			savedCenter = rri.center;
+			savedHeight = controller.height;
+			savedRadius = controller.radius;
+			savedSlopeLimit = controller.slopeLimit;
+			savedStepOffset = controller.stepOffset;
+			savedCenter = controller.center;
 			
-			Destroy(rri);
+			Destroy(controller);
 		}
 		
 		destroyedController = true;
@@ -356,12 +356,12 @@ public class NetworkFPSPlayerScript : NetworkPlayerScript, ICanBeTurretTargeted
 			print ("adding a character controller for " + gameObject.name);
 			gameObject.AddComponent<CharacterController>();
 	
-			CharacterController rri = gameObject.GetComponent<CharacterController>();
-			rri.height = savedHeight;
-			rri.radius = savedRadius;
-			rri.slopeLimit = savedSlopeLimit;
-			rri.stepOffset = savedStepOffset;
-			rri.center = savedCenter;
+			CharacterController controller = gameObject.GetComponent<CharacterController>();
+			controller.height = savedHeight;
+			controller.radius = savedRadius;
+			controller.slopeLimit = savedSlopeLimit;
+			controller.stepOffset = savedStepOffset;
+			controller.center = savedCenter;
 			
 			destroyedController = false;
 			
