@@ -21,7 +21,7 @@ public class Network_Weapon : MonoBehaviour {
 	public int zoomValue = 0;
 	public bool zooming = false;
 	private FPSCameraController FPScameraScript;
-	private MouseLook mscript;
+	private MouseLook mouseLookScript;
 	private bool isPremium = false;
 	
 	public float range = 100.0f;
@@ -410,7 +410,7 @@ public class Network_Weapon : MonoBehaviour {
 	//for getting the mouselook script (for zooming with scopes)
 	public void SetMouseLook(MouseLook m)
 	{
-		mscript = m;
+		mouseLookScript = m;
 	}
 
 	//for getting the FPS camera script
@@ -429,13 +429,13 @@ public class Network_Weapon : MonoBehaviour {
 			{	//if playing zooming with the zoom button, zoom off
 				zooming = false;
 				FPScameraScript.ResetFOV();
-				mscript.SetZoomOff();
+				mouseLookScript.SetZoomOff();
 			}
 			else
 			{	//else zoom it on
 				zooming = true;
 				FPScameraScript.SetFOV(zoomValue);
-				mscript.SetZoomOn(zoomSensitivityModifier);
+				mouseLookScript.SetZoomOn(zoomSensitivityModifier);
 			}
 		}
 	}
@@ -447,7 +447,7 @@ public class Network_Weapon : MonoBehaviour {
 			// weapons that can't zoom.
 			zooming = false;
 			FPScameraScript.ResetFOV();
-			mscript.SetZoomOff();
+			mouseLookScript.SetZoomOff();
 	}
 	
 	[RPC]
