@@ -333,7 +333,7 @@ public class Network_Weapon : MonoBehaviour {
 				}
 			}
 			
-			DamageReceiverComponent.DamageInfo damageInfo1;
+			DamageReceiverComponent.DamageInfo damageInfo;
 			// Players are found on the hit object's root, first as a racer and then as an FPS
 			// player.
 			hitPlayer = hit.collider.gameObject.transform.root.GetComponent<NetworkRacerPlayerScript>() as NetworkPlayerScript;
@@ -343,15 +343,15 @@ public class Network_Weapon : MonoBehaviour {
 				// or any target when canDamageFriends is set, always get the damage message.
 				if (shooterPlayer == null || hitPlayer.GetTeam() != shooterPlayer.GetTeam())
 				{
-					damageInfo1 = new DamageReceiverComponent.DamageInfo(outputDamage, playerNode);
+					damageInfo = new DamageReceiverComponent.DamageInfo(outputDamage, playerNode);
 					print("Sending damage " + outputDamage);
-					hit.collider.SendMessage("ReceiveDamage", damageInfo1, SendMessageOptions.DontRequireReceiver);
+					hit.collider.SendMessage("ReceiveDamage", damageInfo, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			else
 			{
-				damageInfo1 = new DamageReceiverComponent.DamageInfo(outputDamage, playerNode);
-				hit.collider.SendMessage("ReceiveDamage", damageInfo1, SendMessageOptions.DontRequireReceiver);
+				damageInfo = new DamageReceiverComponent.DamageInfo(outputDamage, playerNode);
+				hit.collider.SendMessage("ReceiveDamage", damageInfo, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
