@@ -59,10 +59,10 @@ public class JumpPadScript : MonoBehaviour {
         {
             Vector3 difference = player.transform.position - jumpPadEndPoint.position;
 
-            float distance = difference.sqrMagnitude;
+            float sqrDistance = difference.sqrMagnitude;
 
             // This is a squared distance, so the default of 1 means within 1 unit.
-            if (distance <= squareMagNeededToBeConsideredAtDest)
+            if (sqrDistance <= squareMagNeededToBeConsideredAtDest)
             {
                 onJumpPad = false;
                 player.GetComponent<FPS_Walker_CS>().enabled = true;
