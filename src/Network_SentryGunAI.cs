@@ -366,7 +366,7 @@ public class Network_SentryGunAI : MonoBehaviour
 	}
 	
 
-	private bool IsValidTarget(ICanBeTurretTargeted possibleTarget)
+	private bool IsInvalidTarget(ICanBeTurretTargeted possibleTarget)
 	{
 		if((possibleTarget == null) || (possibleTarget.TurretTargetTransform() == null))
 		{
@@ -386,7 +386,7 @@ public class Network_SentryGunAI : MonoBehaviour
 		Transform bestTargetTransform = null;
 
 		//sanity check - remove all invalid objects from the list
-		int numRemoved = possibleTargets.RemoveAll(IsValidTarget);
+		int numRemoved = possibleTargets.RemoveAll(IsInvalidTarget);
 		if(numRemoved > 0)
 		{
 			VerbosePrint("removed " + numRemoved + " from possibleTargets List because they were invalid");
