@@ -97,8 +97,7 @@ public class GeneratorFPSChargesScript : MonoBehaviour {
 			chargeLightning= (GameObject)Instantiate(LightningBluePrefab, fpsBackpackPos, Quaternion.identity);
 		}
 		
-		Transform t = myGeneratorScript.transform;
-		chargeLightning.GetComponent<LightningBolt>().target = t;
+		chargeLightning.GetComponent<LightningBolt>().target = myGeneratorScript.transform;
 		chargeLightning.GetComponent<LightningBolt>().moveTowardsTarget = true;
 		
 		// do explosion stuff (play it for a bit, and then stop it)
