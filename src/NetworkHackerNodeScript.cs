@@ -226,7 +226,7 @@ public class NetworkHackerNodeScript : MonoBehaviour {
 		Network_SentryGunAI[] turretArray = turretParentGameObject.GetComponentsInChildren<Network_SentryGunAI>();
 		for (int i = 0; i < (turretArray == null ? 0 : turretArray.Length); i++)
 		{
-			var turret = turretArray[i] as Network_SentryGunAI;
+			var turret = turretArray[i];
 			if (turret != null)
 			{
                 turrets.Add(turret);

@@ -78,7 +78,7 @@ public class Network_SentryGunAI : MonoBehaviour
 		rotationSpeed = baseRotationSpeed + (rotationSpeedIncreasePerLevel * (level-1));
 		maxHealthPerTurret = baseMaxHealth + (maxHealthIncreasePerLevel * (level-1));
 
-		float portionOfHP = ((float)hp.GetHealth()) / ((float)hp.maxHealth);
+		float portionOfHP = hp.GetHealth() / ((float)hp.maxHealth);
 		int newHealth = (int) Math.Ceiling ((portionOfHP * maxHealthPerTurret));
 		
 		hp.UpgradeHealth(maxHealthPerTurret, newHealth);
