@@ -171,7 +171,7 @@ public class HackerGui : GuiManager
 		{
 			GUI.Label(new Rect(0,150, 2048, 2048), HackerBootedImage);
 		}
-		GUI.Label(new Rect (1, 1, 1280, 1024), baseImage);
+		GUI.Label(new Rect (1, 1, GUIGlobals.nativeHorizontalResolution, GUIGlobals.nativeVerticalResolution), baseImage);
 		
 		if(healthTimer > 0 && Event.current.type == EventType.Repaint)
 			healthTimer += Time.deltaTime;
@@ -189,7 +189,7 @@ public class HackerGui : GuiManager
 		
 		//Draw the overlay (top of background image)
 		GUI.depth = 2 + playerScript.baseDepth;
-		GUI.Label (new Rect(1, 1, 1280, 1024), overlayImage);
+		GUI.Label (new Rect(1, 1, GUIGlobals.nativeHorizontalResolution, GUIGlobals.nativeVerticalResolution), overlayImage);
 		
 		if(currState == HackerStateEnum.LoggedIn && playerScript.GetIsFromHackerFight() && playerScript.GetTimerTime() <= 2)
 		{
