@@ -219,8 +219,7 @@ public class Bejeweled : GuiManager {
 			for(int jjj = 0; jjj <= jewelBoard.GetRowCount(); jjj++)
 			{
 				JewelType newType = (JewelType)UnityEngine.Random.Range(0,System.Enum.GetNames(typeof(JewelType)).Length-1);
-				Bejeweled.Jewel temp = new Bejeweled.Jewel(newType, this);
-                jewelBoard.SetJewel(iii,jjj,temp);
+                jewelBoard.SetJewel(iii,jjj,new Bejeweled.Jewel(newType, this));
 			}
 		}		
 	}
@@ -355,9 +354,8 @@ public class Bejeweled : GuiManager {
 		int dst_startX = dst_col * jewelSize + boardPosX;
 		int dst_startY = dst_row * jewelSize + boardPosY;
 		
-		Bejeweled.Jewel temp = src_jewel;  
 		jewelBoard.SetJewel(src_col,src_row,dst_jewel);
-		jewelBoard.SetJewel(dst_col,dst_row,temp);
+		jewelBoard.SetJewel(dst_col,dst_row,src_jewel);
 		
 		if(GetMatchList().Count == 0)
 		{
