@@ -78,17 +78,15 @@ public class GeneratorRacerColliderScript : MonoBehaviour {
 					{
 						if(script.HasCharge() == true)
 						{
-							Team t = racerTeam;
-							
 							//apply damage to generator if the soldier belongs to the local player
 							if(script.localPlayer)
-								myGenerator.ReceiveDamageFromFPSCharges(t, script.GetLevel());
+								myGenerator.ReceiveDamageFromFPSCharges(racerTeam, script.GetLevel());
 							
 							
 							//spawn lightning
 							script.SetHasCharge(false);
 							int isRed = 0;
-							if(t == Team.Red) isRed = 1;
+							if(racerTeam == Team.Red) isRed = 1;
 							Transform racerTransform = racerScript.gameObject.transform;
 							
 							// RPC to all clients to spawn in lightning. This is necessary because
@@ -167,8 +165,7 @@ public class GeneratorRacerColliderScript : MonoBehaviour {
 			lightningBolt = Instantiate(LightningBluePrefab,fpsBackpackPos,Quaternion.identity) as GameObject;				
 		}
 		 
-		Transform genPos = myGenerator.transform;
-		lightningBolt.GetComponent<LightningBolt>().target = genPos;
+		lightningBolt.GetComponent<LightningBolt>().target = myGenerator.transform;
 		Invoke("DelayedExplosionStart",0f);
 		AudioSource.PlayClipAtPoint(pilotLightningSound, transform.position);
 	}	
