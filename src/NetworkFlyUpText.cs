@@ -170,7 +170,7 @@ public class NetworkFlyUpText : MonoBehaviour
                 
                 if (aFlyUpText.visible)
                 {
-                    Vector2 newPos = MathS.Vector2Lerp(aFlyUpText.location, aFlyUpText.endLocation, aFlyUpText.t);
+                    Vector2 newPos = Vector2.Lerp(aFlyUpText.location, aFlyUpText.endLocation, aFlyUpText.t);
 
                     // The shared style's colour is overwritten for each entry, so it must be set
                     // just before that entry's label.
