@@ -430,29 +430,29 @@ public class NetworkConnectMenuGUI : MonoBehaviour
         if(multiplayerScript.sortedHostList != null && multiplayerScript.sortedHostList.Count >= 1)
         {
             // sortedHostList holds indices into hostData, so its order sets the row order.
-            foreach (int jsk in multiplayerScript.sortedHostList)
+            foreach (int hostIndex in multiplayerScript.sortedHostList)
             {
-                HostData hoziszon = multiplayerScript.hostData[jsk];
+                HostData host = multiplayerScript.hostData[hostIndex];
 
                 // NAT hosts are skipped only when the component's filterNATHosts is on. k still
                 // advances for them, leaving an empty row.
-                if(!(multiplayerScript.filterNATHosts && hoziszon.useNat))
+                if(!(multiplayerScript.filterNATHosts && host.useNat))
                 {
                     noGames = 1;
                     
-                    String gameName = hoziszon.gameName+" ";
+                    String gameName = host.gameName+" ";
                     GUI.Label(new Rect(0,k,270,50), gameName, "smallLabel");
-                    GUI.Label(new Rect(280,k,80,50), hoziszon.connectedPlayers+"/"+hoziszon.playerLimit, "smallLabel");
+                    GUI.Label(new Rect(280,k,80,50), host.connectedPlayers+"/"+host.playerLimit, "smallLabel");
     
                     // Join appears only while the host has a free slot and no connection attempt
                     // is already running.
-                    if(hoziszon.connectedPlayers<hoziszon.playerLimit)
+                    if(host.connectedPlayers<host.playerLimit)
                     {
                         if(!multiplayerScript.nowConnecting)
                         {
                             if(GUI.Button(new Rect(370,k,100, 50), "Join", "smallButton"))
                             {
-                                multiplayerScript.Connect(hoziszon.ip, hoziszon.port, hoziszon.useNat);
+                                multiplayerScript.Connect(host.ip, host.port, host.useNat);
                             }
                         }
                         else
