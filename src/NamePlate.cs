@@ -24,14 +24,14 @@ public class NamePlate : MonoBehaviour
 	public void SetText(string text)
 	{
 		
-		TextMesh textMesh = (TextMesh) gameObject.transform.Find("NamePlateTextMesh").GetComponent<TextMesh>(); 
+		TextMesh textMesh = gameObject.transform.Find("NamePlateTextMesh").GetComponent<TextMesh>(); 
 		textDisplayed = text;
 		textMesh.text = textDisplayed;
 	}
 	
 	public void SetColor(Color col)
 	{		
-		Renderer rend = (Renderer) gameObject.transform.Find("NamePlateTextMesh").GetComponent<Renderer>(); 
+		Renderer rend = gameObject.transform.Find("NamePlateTextMesh").GetComponent<Renderer>(); 
 		rend.material.color = col;
 		
 		print ("setting color to " + col);
