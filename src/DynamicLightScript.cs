@@ -21,8 +21,8 @@ public class DynamicLightScript : MonoBehaviour {
      */
 	void Start () {
 		// Find returns null if no object has this name, and the next line would then throw.
-		GameObject whatever = GameObject.Find("Generalscripts");
-		scoreboard = whatever.GetComponent<NetworkScoreBoard>();
+		GameObject generalScripts = GameObject.Find("Generalscripts");
+		scoreboard = generalScripts.GetComponent<NetworkScoreBoard>();
 		InitializeLight();
 	}
 
