@@ -384,13 +384,13 @@ public class GUIGameModeSelect : MonoBehaviour {
 		GUI.Label(teamInstructionTextRect, teamSelectInstructionText);
 		
 		//Draw the team icon unless the player has selected the specific team, in which case draw that team's color
-		Rect redTeamTextureRect = new Rect(teamIconPosition.x, teamIconPosition.y, teamIconTextureSize.x, teamIconTextureSize.y);
-		Rect blueTeamTextureRect = new Rect(teamIconPosition.x + teamIconTextureSize.x + teamIconOffset.x, teamIconPosition.y + teamIconTextureSize.y + teamIconOffset.y, teamIconTextureSize.x, teamIconTextureSize.y);
+		Rect blueTeamTextureRect = new Rect(teamIconPosition.x, teamIconPosition.y, teamIconTextureSize.x, teamIconTextureSize.y);
+		Rect redTeamTextureRect = new Rect(teamIconPosition.x + teamIconTextureSize.x + teamIconOffset.x, teamIconPosition.y + teamIconTextureSize.y + teamIconOffset.y, teamIconTextureSize.x, teamIconTextureSize.y);
 
 		if (currentTeam == Team.Red) 
 		{
-			GUI.Label(blueTeamTextureRect, redTeamIconTexture);
-		} else if (GUI.Button(blueTeamTextureRect, string.Empty, "redTeamIconNotSelected"))
+			GUI.Label(redTeamTextureRect, redTeamIconTexture);
+		} else if (GUI.Button(redTeamTextureRect, string.Empty, "redTeamIconNotSelected"))
 		{
 			currentTeam = Team.Red;
 			isLocalPlayerTeamDecisionReady = false;
@@ -399,8 +399,8 @@ public class GUIGameModeSelect : MonoBehaviour {
 		
 		if (currentTeam == Team.Blue) 
 		{
-			GUI.Label(redTeamTextureRect, blueTeamIconTexture);
-		} else if (GUI.Button(redTeamTextureRect, string.Empty, "blueTeamIconNotSelected"))
+			GUI.Label(blueTeamTextureRect, blueTeamIconTexture);
+		} else if (GUI.Button(blueTeamTextureRect, string.Empty, "blueTeamIconNotSelected"))
 		{
 			currentTeam = Team.Blue;
 			isLocalPlayerTeamDecisionReady = false;
@@ -430,17 +430,17 @@ public class GUIGameModeSelect : MonoBehaviour {
 	void DrawTeamDecisionGUIDuringModeSelection()
 	{
 		//Draw the team icon unless the player has selected the specific team, in which case draw that team's color
-		Rect redTeamTextureRect = new Rect(teamIconPosition.x, teamIconPosition.y, teamIconTextureSize.x, teamIconTextureSize.y);
-		Rect blueTeamTextureRect = new Rect(teamIconPosition.x + teamIconTextureSize.x + teamIconOffset.x, teamIconPosition.y + teamIconTextureSize.y + teamIconOffset.y, teamIconTextureSize.x, teamIconTextureSize.y);
+		Rect blueTeamTextureRect = new Rect(teamIconPosition.x, teamIconPosition.y, teamIconTextureSize.x, teamIconTextureSize.y);
+		Rect redTeamTextureRect = new Rect(teamIconPosition.x + teamIconTextureSize.x + teamIconOffset.x, teamIconPosition.y + teamIconTextureSize.y + teamIconOffset.y, teamIconTextureSize.x, teamIconTextureSize.y);
 						
 		if (currentTeam == Team.Red) 
 		{
-			GUI.Label(blueTeamTextureRect, redTeamIconTexture);
-			GUI.Label(redTeamTextureRect, blueTeamGrayIconTexture);
+			GUI.Label(redTeamTextureRect, redTeamIconTexture);
+			GUI.Label(blueTeamTextureRect, blueTeamGrayIconTexture);
 		} else
 		{
-			GUI.Label(blueTeamTextureRect, redTeamGrayIconTexture);
-			GUI.Label(redTeamTextureRect, blueTeamIconTexture);
+			GUI.Label(redTeamTextureRect, redTeamGrayIconTexture);
+			GUI.Label(blueTeamTextureRect, blueTeamIconTexture);
 		}
 	}
 	
