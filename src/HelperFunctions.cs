@@ -2,8 +2,7 @@ using UnityEngine;
 
 public class HelperFunctions {
     public static T[] FindObjectsOfType<T>() {
-        T[] objects = UnityEngine.Object.FindObjectsOfType(typeof(T)) as T[];
-        return objects;
+        return UnityEngine.Object.FindObjectsOfType(typeof(T)) as T[];
     }
     public static T FindObjectOfType<T>() {
         T[] objects = UnityEngine.Object.FindObjectsOfType(typeof(T)) as T[];
