@@ -535,7 +535,7 @@ public class GUIGameModeSelect : MonoBehaviour {
 			//For each of the player, retrieve the decision data
 			PlayerDecisionInfo playerInfo = player.playerDecisionInfo;
 						
-			string starAndPlayerName = player.playerName;
+			string playerName = player.playerName;
 			string playerFontStyleName = "undecidedPlayerName";
 			
 			//When we are doing the team decision, just check if each player's team decision has been ready
@@ -576,19 +576,19 @@ public class GUIGameModeSelect : MonoBehaviour {
 			
 			if (playerInfo.currentSelectedTeam == Team.Red) 
 			{
-				GUI.Label (redPlayerRect, starAndPlayerName, playerFontStyleName);
+				GUI.Label (redPlayerRect, playerName, playerFontStyleName);
 				redPlayerRect.x += circleIconOffset.x;
 				redPlayerRect.y += circleIconOffset.y;
 			}
 			else if (playerInfo.currentSelectedTeam == Team.Blue) 
 			{
-				GUI.Label (bluePlayerRect, starAndPlayerName, playerFontStyleName);
+				GUI.Label (bluePlayerRect, playerName, playerFontStyleName);
 				bluePlayerRect.x += circleIconOffset.x;
 				bluePlayerRect.y += circleIconOffset.y;
 			} 
 			else 
 			{ 
-				GUI.Label (undecidedPlayerRect, starAndPlayerName, playerFontStyleName);
+				GUI.Label (undecidedPlayerRect, playerName, playerFontStyleName);
 				undecidedPlayerRect.x += circleIconOffset.x;
 				undecidedPlayerRect.y += circleIconOffset.y;
 			}
