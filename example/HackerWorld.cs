@@ -23,11 +23,11 @@ public static class HackerWorld
         Host.MakePrefab(explosion);
         explosion.AddComponent<ParticleEmitter>();
 
-        GameObject[] beams = { redBeam, blueBeam, shieldBeam, shield, explosion };
-        Node("HackerNode_RedBase", RedBaseId, new Vector3(-100f, 0f, 0f), Team.Red, 1, beams);
-        Node("HackerNode_BlueBase", BlueBaseId, new Vector3(100f, 0f, 0f), Team.Blue, 1, beams);
-        Node("HackerNode_Middle", MiddleId, Vector3.zero, Team.None, 2, beams);
-        NetworkHackerNodeScript unlockable = Node("HackerNode_Unlockable", UnlockableId, new Vector3(0f, 0f, 60f), Team.None, 3, beams);
+        GameObject[] prefabs = { redBeam, blueBeam, shieldBeam, shield, explosion };
+        Node("HackerNode_RedBase", RedBaseId, new Vector3(-100f, 0f, 0f), Team.Red, 1, prefabs);
+        Node("HackerNode_BlueBase", BlueBaseId, new Vector3(100f, 0f, 0f), Team.Blue, 1, prefabs);
+        Node("HackerNode_Middle", MiddleId, Vector3.zero, Team.None, 2, prefabs);
+        NetworkHackerNodeScript unlockable = Node("HackerNode_Unlockable", UnlockableId, new Vector3(0f, 0f, 60f), Team.None, 3, prefabs);
         unlockable.IsUnlockable = true;
         unlockable.isLocked = true;
 
@@ -47,7 +47,7 @@ public static class HackerWorld
         script.nodeShell = rubbleShell;
     }
 
-    static NetworkHackerNodeScript Node(string name, int id, Vector3 position, Team baseTeam, int multiplier, GameObject[] beams)
+    static NetworkHackerNodeScript Node(string name, int id, Vector3 position, Team baseTeam, int multiplier, GameObject[] prefabs)
     {
         GameObject node = new GameObject(name);
         node.tag = "HackerNode";
@@ -70,11 +70,11 @@ public static class HackerWorld
         script.neutralTeamTex = Art.Texture("HackerNodeNeutral");
         script.redTeamTex = Art.Texture("HackerNodeRed");
         script.blueTeamTex = Art.Texture("HackerNodeBlue");
-        script.RedLightbeamPrefab = beams[0];
-        script.BlueLightbeamPrefab = beams[1];
-        script.ShieldLightbeamPrefab = beams[2];
-        script.ShieldPrefab = beams[3];
-        script.explosionPrefab = beams[4];
+        script.RedLightbeamPrefab = prefabs[0];
+        script.BlueLightbeamPrefab = prefabs[1];
+        script.ShieldLightbeamPrefab = prefabs[2];
+        script.ShieldPrefab = prefabs[3];
+        script.explosionPrefab = prefabs[4];
 
         // One turret a node, unlocked from the start only at a team's own base (the Turret item
         // unlocks the others).
