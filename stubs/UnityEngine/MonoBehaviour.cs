@@ -67,7 +67,7 @@ namespace UnityEngine
                 if (t.rate < 0f)
                     timers.Remove(t);
                 else
-                    t.due += Math.Max(t.rate, 0.02f);
+                    t.due += Math.Max(t.rate, Time.Step);
                 Host.Call(t.owner, t.method, new object[0]);
             }
         }
