@@ -67,8 +67,8 @@ namespace UnityEngine
 
         public Vector3 right
         {
-            get { return rotation * new Vector3(1f, 0f, 0f); }
-            set { rotation = Quaternion.FromToRotation(new Vector3(1f, 0f, 0f), value); }
+            get { return rotation * Vector3.right; }
+            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
         }
 
         public Vector3 up
